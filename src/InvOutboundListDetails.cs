@@ -142,7 +142,7 @@ namespace IxsaZo.Portal.DAC
                 while (reader.Read())
                 {
                     FieldLoader loader = new FieldLoader(reader);
-                    loader.LoadInt32("iCount", out rowCount);
+                    loader.LoadInt32("iCount", ref rowCount);
                 }
             }
             return dt;
@@ -360,7 +360,7 @@ namespace IxsaZo.Portal.DAC
                 while (reader.Read())
                 {
                     FieldLoader loader = new FieldLoader(reader);
-                    loader.LoadInt32("ID", out iResult);
+                    loader.LoadInt32("ID", ref iResult);
                 }
             }
             return iResult;

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace IxsaZo.Portal.BizEntities
+{
+    public class ProductSortList : List<ProductSortObject>
+    {
+    }
+}

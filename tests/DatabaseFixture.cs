@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using IxsaZo.Portal.Facilities;
+using Microsoft.Data.Sqlite;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace IxsaZo.Portal.DAC.Tests
+{
+    /// <summary>
+    /// A fresh database from ScSale.sql in a temporary folder for each test class, with every
+    /// connection string pointed at it.
+    /// </summary>
+    public class DatabaseFixture : IDisposable
+    {
+        public string Folder { get; private set; }
+        public string DbPath { get; private set; }
+
+        public DatabaseFixture()
+        {
+            // CommonDB lowercases its folder, so the folder name is lower case.
+            Folder = Path.Combine(Path.GetTempPath(), "scsale-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            DbPath = Path.Combine(Folder, "ScSale.mdb");
+            using (SqliteConnection conn = new SqliteConnection("Data Source=" + DbPath))
+            {
+                conn.Open();
+                SqliteCommand cmd = conn.CreateCommand();
+                cmd.CommandText = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Database", "ScSale.sql"));
+                cmd.ExecuteNonQuery();
+            }
+            OleDbHelper.CONN_STRING = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + DbPath;
+            SqlHelper.CONN_STRING_FHD = "Data Source=" + DbPath;
+            SqlHelper.CONN_STRING_TBEATERP = "Data Source=" + DbPath;
+            SqlHelper.CONN_STRING_MIDAVEL = "Data Source=" + DbPath;
+        }
+
+        public void Dispose()
+        {
+            SqliteConnection.ClearAllPools();
+            Directory.Delete(Folder, true);
+        }
+    }
+}
