@@ -296,9 +296,7 @@ namespace IxsaZo.Portal.DAC
             }
 
             int pageCount = (int)(rowCount / pageSize) + 1;
-
-            
-
+            json = DBCommon.GetJson(ds.Tables[0], "ReportID", pageNo, pageCount, rowCount);
             return json;
 
         }

@@ -303,10 +303,29 @@ namespace IxsaZo.Portal.DAC
             return ret;
         }
 
+        /// <summary>
+        /// Adds each row whose VendorName is not blank, on one connection, taking the columns
+        /// that carry VendorInfo's column names. Returns the number of vendors added.
+        /// </summary>
         static public int VendorInfoImport(DataTable dt)
         {
             int ret = 0;
-
+            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
+            {
+                using (DataTableReader reader = dt.CreateDataReader())
+                {
+                    while (reader.Read())
+                    {
+                        VendorInfoObject vio = new VendorInfoObject(reader);
+                        if (vio.VendorName.Trim() == "")
+                        {
+                            continue;
+                        }
+                        VendorInfoAdd(conn, vio);
+                        ret++;
+                    }
+                }
+            }
             return ret;
         }
 

@@ -4,10 +4,8 @@ using Xunit;
 
 namespace IxsaZo.Portal.DAC.Tests
 {
-    public class CompanyAndParamTests : IClassFixture<DatabaseFixture>
+    public class CompanyAndParamTests : DatabaseTest
     {
-        public CompanyAndParamTests(DatabaseFixture fixture) { }
-
         [Fact]
         public void J01_Company()
         {

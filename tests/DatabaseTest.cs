@@ -9,15 +9,15 @@ using Xunit;
 namespace IxsaZo.Portal.DAC.Tests
 {
     /// <summary>
-    /// A fresh database from ScSale.sql in a temporary folder for each test class, with every
+    /// A fresh database from ScSale.sql in a temporary folder for each test, with every
     /// connection string pointed at it.
     /// </summary>
-    public class DatabaseFixture : IDisposable
+    public abstract class DatabaseTest : IDisposable
     {
         public string Folder { get; private set; }
         public string DbPath { get; private set; }
 
-        public DatabaseFixture()
+        protected DatabaseTest()
         {
             // CommonDB lowercases its folder, so the folder name is lower case.
             Folder = Path.Combine(Path.GetTempPath(), "scsale-" + Guid.NewGuid().ToString("N"));
