@@ -321,6 +321,29 @@ namespace IxsaZo.Portal.DAC
         public static int EquipInfoImport(DataTable dt)
         {
             int iResult = 0;
+            // One connection serves every row. The table's columns that carry EquipInfo's column
+            // names fill the object; the vendor, department, category and status names become
+            // IDs, and an unknown vendor, department or category is created on the way.
+            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
+            {
+                using (DataTableReader reader = dt.CreateDataReader())
+                {
+                    while (reader.Read())
+                    {
+                        EquipInfoObject pio = new EquipInfoObject(reader);
+                        if (pio.EquipName.Trim() == "")
+                        {
+                            continue;
+                        }
+                        pio.VendorID = VendorInfos.VendorInfoGetVendorIDByVendorName(conn, pio.VendorName);
+                        pio.DeptID = SysDeptInfos.SysDeptInfoGetDeptIDByDeptName(conn, pio.DeptName);
+                        pio.CategoryID = EquipCategorys.EquipCategoryGeCategoryIDByCategoryName(conn, pio.CategoryName);
+                        pio.Status = EquipStatuss.EquipStatusGetStatusIDByStatusName(conn, pio.StatusName);
+                        EquipInfoAdd(conn, pio);
+                        iResult++;
+                    }
+                }
+            }
             return iResult;
         }
         /// <summary>

@@ -26,6 +26,11 @@ namespace IxsaZo.Portal.BizEntities
         private int _UserID = 0;
         private DateTime _AddDate = DateTime.MinValue;
         private string _Remark = "";
+        private string _PY = "";
+        private string _VendorName = "";
+        private string _DeptName = "";
+        private string _CategoryName = "";
+        private string _StatusName = "";
 
         public EquipInfoObject()
         {
@@ -52,6 +57,11 @@ namespace IxsaZo.Portal.BizEntities
             loader.LoadInt32("UserID", ref _UserID);
             loader.LoadDateTime("AddDate", ref _AddDate);
             loader.LoadString("Remark", ref _Remark);
+            loader.LoadString("PY", ref _PY);
+            loader.LoadString("VendorName", ref _VendorName);
+            loader.LoadString("DeptName", ref _DeptName);
+            loader.LoadString("CategoryName", ref _CategoryName);
+            loader.LoadString("StatusName", ref _StatusName);
         }
 
         public int EquipID
@@ -154,6 +164,36 @@ namespace IxsaZo.Portal.BizEntities
         {
             get { return _Remark; }
             set { _Remark = value; }
+        }
+
+        public string PY
+        {
+            get { return _PY; }
+            set { _PY = value; }
+        }
+
+        public string VendorName
+        {
+            get { return _VendorName; }
+            set { _VendorName = value; }
+        }
+
+        public string DeptName
+        {
+            get { return _DeptName; }
+            set { _DeptName = value; }
+        }
+
+        public string CategoryName
+        {
+            get { return _CategoryName; }
+            set { _CategoryName = value; }
+        }
+
+        public string StatusName
+        {
+            get { return _StatusName; }
+            set { _StatusName = value; }
         }
     }
 }

@@ -14,6 +14,10 @@ namespace IxsaZo.Portal.BizEntities
         private int _EquipID = 0;
         private string _NewEquipUser = "";
         private string _Remark = "";
+        private string _MoveTitle = "";
+        private string _EquipName = "";
+        private string _EquipCode = "";
+        private string _EquipModal = "";
 
         public EquipMoveDetailObject()
         {
@@ -28,6 +32,10 @@ namespace IxsaZo.Portal.BizEntities
             loader.LoadInt32("EquipID", ref _EquipID);
             loader.LoadString("NewEquipUser", ref _NewEquipUser);
             loader.LoadString("Remark", ref _Remark);
+            loader.LoadString("MoveTitle", ref _MoveTitle);
+            loader.LoadString("EquipName", ref _EquipName);
+            loader.LoadString("EquipCode", ref _EquipCode);
+            loader.LoadString("EquipModal", ref _EquipModal);
         }
 
         public int DetailID
@@ -58,6 +66,30 @@ namespace IxsaZo.Portal.BizEntities
         {
             get { return _Remark; }
             set { _Remark = value; }
+        }
+
+        public string MoveTitle
+        {
+            get { return _MoveTitle; }
+            set { _MoveTitle = value; }
+        }
+
+        public string EquipName
+        {
+            get { return _EquipName; }
+            set { _EquipName = value; }
+        }
+
+        public string EquipCode
+        {
+            get { return _EquipCode; }
+            set { _EquipCode = value; }
+        }
+
+        public string EquipModal
+        {
+            get { return _EquipModal; }
+            set { _EquipModal = value; }
         }
     }
 }

@@ -24,6 +24,10 @@ namespace IxsaZo.Portal.BizEntities
         private string _ExamIdea = "";
         private int _EquipID = 0;
         private int _DeptID = 0;
+        private string _EquipPart = "";
+        private string _Symptom = "";
+        private string _Repairman = "";
+        private string _CauseOfFailure = "";
 
         public EquipMoveObject()
         {
@@ -48,6 +52,10 @@ namespace IxsaZo.Portal.BizEntities
             loader.LoadString("ExamIdea", ref _ExamIdea);
             loader.LoadInt32("EquipID", ref _EquipID);
             loader.LoadInt32("DeptID", ref _DeptID);
+            loader.LoadString("EquipPart", ref _EquipPart);
+            loader.LoadString("Symptom", ref _Symptom);
+            loader.LoadString("Repairman", ref _Repairman);
+            loader.LoadString("CauseOfFailure", ref _CauseOfFailure);
         }
 
         public int MoveID
@@ -138,6 +146,30 @@ namespace IxsaZo.Portal.BizEntities
         {
             get { return _DeptID; }
             set { _DeptID = value; }
+        }
+
+        public string EquipPart
+        {
+            get { return _EquipPart; }
+            set { _EquipPart = value; }
+        }
+
+        public string Symptom
+        {
+            get { return _Symptom; }
+            set { _Symptom = value; }
+        }
+
+        public string Repairman
+        {
+            get { return _Repairman; }
+            set { _Repairman = value; }
+        }
+
+        public string CauseOfFailure
+        {
+            get { return _CauseOfFailure; }
+            set { _CauseOfFailure = value; }
         }
     }
 }

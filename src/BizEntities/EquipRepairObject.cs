@@ -28,6 +28,10 @@ namespace IxsaZo.Portal.BizEntities
         private string _RemainingProblems = "";
         private string _ProcessingMan = "";
         private DateTime _ProcessingTime = DateTime.MinValue;
+        private string _EquipName = "";
+        private string _EquipCode = "";
+        private string _DeptName = "";
+        private string _StatusName = "";
 
         public EquipRepairObject()
         {
@@ -56,6 +60,10 @@ namespace IxsaZo.Portal.BizEntities
             loader.LoadString("RemainingProblems", ref _RemainingProblems);
             loader.LoadString("ProcessingMan", ref _ProcessingMan);
             loader.LoadDateTime("ProcessingTime", ref _ProcessingTime);
+            loader.LoadString("EquipName", ref _EquipName);
+            loader.LoadString("EquipCode", ref _EquipCode);
+            loader.LoadString("DeptName", ref _DeptName);
+            loader.LoadString("StatusName", ref _StatusName);
         }
 
         public int RepairID
@@ -170,6 +178,30 @@ namespace IxsaZo.Portal.BizEntities
         {
             get { return _ProcessingTime; }
             set { _ProcessingTime = value; }
+        }
+
+        public string EquipName
+        {
+            get { return _EquipName; }
+            set { _EquipName = value; }
+        }
+
+        public string EquipCode
+        {
+            get { return _EquipCode; }
+            set { _EquipCode = value; }
+        }
+
+        public string DeptName
+        {
+            get { return _DeptName; }
+            set { _DeptName = value; }
+        }
+
+        public string StatusName
+        {
+            get { return _StatusName; }
+            set { _StatusName = value; }
         }
     }
 }

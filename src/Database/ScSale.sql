@@ -260,7 +260,8 @@ CREATE TABLE EquipInfo (
     Status INT,
     UserID INT,
     AddDate DATETIME,
-    Remark TEXT
+    Remark TEXT,
+    PY TEXT
 );
 
 CREATE TABLE EquipFile (
@@ -322,7 +323,11 @@ CREATE TABLE EquipMove (
     ExamTime DATETIME,
     ExamIdea TEXT,
     EquipID INT,
-    DeptID INT
+    DeptID INT,
+    EquipPart TEXT,
+    Symptom TEXT,
+    Repairman TEXT,
+    CauseOfFailure TEXT
 );
 
 CREATE TABLE EquipMoveDetail (
@@ -330,7 +335,8 @@ CREATE TABLE EquipMoveDetail (
     MoveID INT,
     EquipID INT,
     NewEquipUser TEXT,
-    Remark TEXT
+    Remark TEXT,
+    MoveTitle TEXT
 );
 
 CREATE TABLE EquipRepair (
@@ -373,7 +379,10 @@ CREATE TABLE EquipScrap (
     ProcessingMan TEXT,
     ProcessingTime DATETIME,
     ExamUserID INT,
-    ExamTime DATETIME
+    ExamTime DATETIME,
+    EquipPart TEXT,
+    Symptom TEXT,
+    Repairman TEXT
 );
 
 CREATE TABLE ProductInfo (
