@@ -158,6 +158,10 @@ namespace IxsaZo.Portal.DAC
             if (pi == null)
             {
                 pi = new ProductInfoObject();
+                pi.ProductName = ProductName;
+                pi.ProductCode = ProductCode;
+                pi.ProductSpec = ProductSpec;
+                pi.ProductModal = ProductModal;
                 pi.State = 1;
 
                 //首字母

@@ -82,6 +82,9 @@ namespace IxsaZo.Portal.BizEntities
         private int _SalesCategoryID = 0;
         private decimal _Quantity = 0;
         private string _Remark = "";
+        private string _SortName = "";
+        private string _StoreName = "";
+        private string _Distance = "";
 
         public ProductInfoObject()
         {
@@ -164,6 +167,9 @@ namespace IxsaZo.Portal.BizEntities
             loader.LoadInt32("SalesCategoryID", ref _SalesCategoryID);
             loader.LoadDecimal("Quantity", ref _Quantity);
             loader.LoadString("Remark", ref _Remark);
+            loader.LoadString("SortName", ref _SortName);
+            loader.LoadString("StoreName", ref _StoreName);
+            loader.LoadString("Distance", ref _Distance);
         }
 
         public int ProductID
@@ -602,6 +608,24 @@ namespace IxsaZo.Portal.BizEntities
         {
             get { return _Remark; }
             set { _Remark = value; }
+        }
+
+        public string SortName
+        {
+            get { return _SortName; }
+            set { _SortName = value; }
+        }
+
+        public string StoreName
+        {
+            get { return _StoreName; }
+            set { _StoreName = value; }
+        }
+
+        public string Distance
+        {
+            get { return _Distance; }
+            set { _Distance = value; }
         }
     }
 }
