@@ -11,6 +11,7 @@ namespace IxsaZo.Portal.BizEntities
     {
         private int _OutboundListID = 0;
         private string _OutboundListSN = "";
+        private string _OutboundListSN2 = "";
         private int _MemberID = 0;
         private int _OrgID = 0;
         private string _OrgName = "";
@@ -37,6 +38,7 @@ namespace IxsaZo.Portal.BizEntities
         private string _UserName = "";
         private string _OrderSN = "";
         private string _Remark = "";
+        private string _DealerName = "";
 
         public InvOutboundListObject()
         {
@@ -48,6 +50,7 @@ namespace IxsaZo.Portal.BizEntities
             FieldLoader loader = new FieldLoader(record);
             loader.LoadInt32("OutboundListID", ref _OutboundListID);
             loader.LoadString("OutboundListSN", ref _OutboundListSN);
+            loader.LoadString("OutboundListSN2", ref _OutboundListSN2);
             loader.LoadInt32("MemberID", ref _MemberID);
             loader.LoadInt32("OrgID", ref _OrgID);
             loader.LoadString("OrgName", ref _OrgName);
@@ -74,6 +77,7 @@ namespace IxsaZo.Portal.BizEntities
             loader.LoadString("UserName", ref _UserName);
             loader.LoadString("OrderSN", ref _OrderSN);
             loader.LoadString("Remark", ref _Remark);
+            loader.LoadString("DealerName", ref _DealerName);
         }
 
         public int OutboundListID
@@ -86,6 +90,12 @@ namespace IxsaZo.Portal.BizEntities
         {
             get { return _OutboundListSN; }
             set { _OutboundListSN = value; }
+        }
+
+        public string OutboundListSN2
+        {
+            get { return _OutboundListSN2; }
+            set { _OutboundListSN2 = value; }
         }
 
         public int MemberID
@@ -242,6 +252,12 @@ namespace IxsaZo.Portal.BizEntities
         {
             get { return _Remark; }
             set { _Remark = value; }
+        }
+
+        public string DealerName
+        {
+            get { return _DealerName; }
+            set { _DealerName = value; }
         }
     }
 }

@@ -489,6 +489,7 @@ INSERT INTO Inv_TransactionType (TransactionTypeID,TransactionTypeName) VALUES (
 CREATE TABLE Inv_OutboundList (
     OutboundListID INTEGER PRIMARY KEY AUTOINCREMENT,
     OutboundListSN TEXT,
+    OutboundListSN2 TEXT,
     MemberID INT,
     OrgID INT,
     OrgName TEXT,
@@ -574,3 +575,52 @@ CREATE TABLE Procedures (
     Name TEXT PRIMARY KEY,
     Body TEXT
 );
+-- Stored procedures: each body is a batch run with the caller's parameters; SELECT @name = expr
+-- sets a parameter (or a local value) for the statements after it.
+
+-- Makes a slip (Status 1, type 31) from a sale order's lines that still have an open quantity;
+-- @Result is the new slip's ID, 0 when nothing is open.
+INSERT INTO Procedures (Name, Body) VALUES ('SP_OutboundList_Sale_Generate', '
+SELECT @Result = CASE WHEN EXISTS (SELECT 1 FROM tbOrderGoods
+    WHERE OrderID = @OrderID AND Quantity - IsNull(QuantityOfOut, 0) > 0) THEN 1 ELSE 0 END;
+INSERT INTO Inv_OutboundList (Status, OutboundTypeID, SaleOrderSN, OutboundDate)
+    SELECT 1, 31, @OrderID, GetDate() WHERE @Result = 1;
+SELECT @Result = CASE WHEN @Result = 1 THEN IDENT_CURRENT(''Inv_OutboundList'') ELSE 0 END;
+INSERT INTO Inv_OutboundList_Detail (OutboundListID, VendorID, Quantity, UnitPrice, Amount, SO_Header_ID, SO_Line_ID)
+    SELECT @Result, VendorID, Quantity - IsNull(QuantityOfOut, 0), UnitPrice,
+        (Quantity - IsNull(QuantityOfOut, 0)) * UnitPrice, OrderID, RecID
+    FROM tbOrderGoods
+    WHERE OrderID = @OrderID AND Quantity - IsNull(QuantityOfOut, 0) > 0 AND @Result > 0
+    ORDER BY RecID;
+');
+
+-- Posts a slip (Status 9, its quantities added to the sale-order lines) when every line fits
+-- its sale-order line's open quantity: @Result 1. Else nothing changes, @Result 0, and
+-- @VerifyMsg names each product that does not fit.
+INSERT INTO Procedures (Name, Body) VALUES ('SP_Outbound_Quantity_Verify', '
+SELECT @Result = CASE WHEN EXISTS (SELECT 1 FROM Inv_OutboundList_Detail A, tbOrderGoods C
+    WHERE A.SO_Line_ID = C.RecID AND A.Quantity > C.Quantity - IsNull(C.QuantityOfOut, 0)
+    AND A.OutboundListID = @OutboundListID) THEN 0 ELSE 1 END;
+SELECT @VerifyMsg = IsNull((SELECT group_concat(Msg, '''') FROM (
+    SELECT ''商品：'' || B.ProductName || ''的出库数量:'' || A.Quantity || ''大于了销售订单的可出库数量：''
+        || (C.Quantity - IsNull(C.QuantityOfOut, 0)) || ''，请调整！'' || char(13, 10) AS Msg
+    FROM Inv_OutboundList_Detail A, VendorInfo B, tbOrderGoods C
+    WHERE A.VendorID = B.VendorID AND A.SO_Line_ID = C.RecID
+    AND A.Quantity > C.Quantity - IsNull(C.QuantityOfOut, 0) AND A.OutboundListID = @OutboundListID
+    ORDER BY A.DetailID)), '''');
+UPDATE tbOrderGoods SET QuantityOfOut = IsNull(QuantityOfOut, 0) + (SELECT Sum(D.Quantity)
+    FROM Inv_OutboundList_Detail D WHERE D.OutboundListID = @OutboundListID AND D.SO_Line_ID = tbOrderGoods.RecID)
+    WHERE @Result = 1 AND RecID IN (SELECT SO_Line_ID FROM Inv_OutboundList_Detail WHERE OutboundListID = @OutboundListID);
+UPDATE Inv_OutboundList SET Status = 9 WHERE OutboundListID = @OutboundListID AND @Result = 1;
+');
+
+-- Takes a posted slip (Status 9) back to Status 1, its quantities off the sale-order lines:
+-- @Result 1. Any other slip is left as it is: @Result 0.
+INSERT INTO Procedures (Name, Body) VALUES ('SP_OutboundList_Revoke', '
+SELECT @Result = CASE WHEN EXISTS (SELECT 1 FROM Inv_OutboundList
+    WHERE OutboundListID = @OutboundListID AND Status = 9) THEN 1 ELSE 0 END;
+UPDATE tbOrderGoods SET QuantityOfOut = IsNull(QuantityOfOut, 0) - (SELECT Sum(D.Quantity)
+    FROM Inv_OutboundList_Detail D WHERE D.OutboundListID = @OutboundListID AND D.SO_Line_ID = tbOrderGoods.RecID)
+    WHERE @Result = 1 AND RecID IN (SELECT SO_Line_ID FROM Inv_OutboundList_Detail WHERE OutboundListID = @OutboundListID);
+UPDATE Inv_OutboundList SET Status = 1 WHERE OutboundListID = @OutboundListID AND @Result = 1;
+');

@@ -317,6 +317,7 @@ namespace DataProviders
         private readonly SqliteDataReader inner;
         private readonly SqliteCommand command;
         private readonly StandInConnection closeWith;
+        private DataTable schema;
 
         internal StandInDataReader(SqliteDataReader inner, SqliteCommand command, StandInConnection closeWith)
         {
@@ -386,7 +387,7 @@ namespace DataProviders
         public override string GetDataTypeName(int ordinal) { return inner.GetDataTypeName(ordinal); }
         public override bool IsDBNull(int ordinal) { return inner.IsDBNull(ordinal); }
         public override bool Read() { return inner.Read(); }
-        public override bool NextResult() { return inner.NextResult(); }
+        public override bool NextResult() { schema = null; return inner.NextResult(); }
         public override bool GetBoolean(int ordinal) { return Convert.ToBoolean(GetValue(ordinal)); }
         public override byte GetByte(int ordinal) { return Convert.ToByte(GetValue(ordinal)); }
         public override char GetChar(int ordinal) { return Convert.ToChar(GetValue(ordinal)); }
@@ -402,7 +403,8 @@ namespace DataProviders
         public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) { return inner.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length); }
         public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) { return inner.GetChars(ordinal, dataOffset, buffer, bufferOffset, length); }
         public override IEnumerator GetEnumerator() { return new DbEnumerator(this); }
-        public override DataTable GetSchemaTable() { return inner.GetSchemaTable(); }
+        /// <summary>One schema table a result, as the providers keep it, so a filter set on it stays.</summary>
+        public override DataTable GetSchemaTable() { return schema ?? (schema = inner.GetSchemaTable()); }
 
         public override void Close()
         {
