@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using IxsaZo.Portal.Facilities;
 using Microsoft.Data.Sqlite;
@@ -34,6 +35,16 @@ namespace IxsaZo.Portal.DAC.Tests
             SqlHelper.CONN_STRING_FHD = "Data Source=" + DbPath;
             SqlHelper.CONN_STRING_TBEATERP = "Data Source=" + DbPath;
             SqlHelper.CONN_STRING_MIDAVEL = "Data Source=" + DbPath;
+        }
+
+        protected static void ExecuteSql(string sql)
+        {
+            OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql);
+        }
+
+        protected static DataTable ExecuteQuery(string sql)
+        {
+            return OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, sql).Tables[0];
         }
 
         public void Dispose()

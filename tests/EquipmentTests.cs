@@ -20,7 +20,7 @@ namespace IxsaZo.Portal.DAC.Tests
             eio.BuyPrice = 1234.56m;
             eio.BuyDate = new DateTime(2024, 3, 1);
             EquipInfos.EquipInfoAdd(eio);
-            return (int)MasterDataTests.ExecuteQuery("Select Max(EquipID) As ID From EquipInfo").Rows[0]["ID"];
+            return (int)ExecuteQuery("Select Max(EquipID) As ID From EquipInfo").Rows[0]["ID"];
         }
 
         private static int[] Column(DataTable table, string column)
@@ -307,11 +307,11 @@ namespace IxsaZo.Portal.DAC.Tests
             for (int i = 1; i <= 5; i++)
             {
                 int equip = AddEquip("设备" + i, 0, dept, "");
-                MasterDataTests.ExecuteSql(string.Format(
+                ExecuteSql(string.Format(
                     "Insert Into EquipRepair (EquipID,DeptID,Status,Symptom) Values ({0},{1},{2},'{3}')", equip, dept, i == 3 ? 1 : 9, i % 2 == 0 ? "漏油" : "异响"));
-                MasterDataTests.ExecuteSql(string.Format(
+                ExecuteSql(string.Format(
                     "Insert Into EquipScrap (EquipID,DeptID,Status,Symptom) Values ({0},{1},9,'{2}')", equip, dept, i % 2 == 0 ? "漏油" : "异响"));
-                MasterDataTests.ExecuteSql(string.Format(
+                ExecuteSql(string.Format(
                     "Insert Into EquipMove (EquipID,DeptID,Status,Symptom) Values ({0},{1},9,'{2}')", equip, dept, i % 2 == 0 ? "漏油" : "异响"));
             }
             int rowCount;

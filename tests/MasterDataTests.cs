@@ -335,15 +335,5 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(1, EquipStatuss.EquipStatusDelete(id));
             Assert.Null(EquipStatuss.EquipStatusGetByStatusID(id));
         }
-
-        internal static void ExecuteSql(string sql)
-        {
-            Facilities.OleDbHelper.ExecuteNonQuery(Facilities.OleDbHelper.CONN_STRING, CommandType.Text, sql);
-        }
-
-        internal static DataTable ExecuteQuery(string sql)
-        {
-            return Facilities.OleDbHelper.ExecuteDataset(Facilities.OleDbHelper.CONN_STRING, CommandType.Text, sql).Tables[0];
-        }
     }
 }

@@ -18,7 +18,7 @@ namespace IxsaZo.Portal.DAC.Tests
 
         private static int AddLine(int slipID, int vendorID, decimal quantity, decimal unitPrice)
         {
-            MasterDataTests.ExecuteSql(string.Format(System.Globalization.CultureInfo.InvariantCulture,
+            ExecuteSql(string.Format(System.Globalization.CultureInfo.InvariantCulture,
                 "Insert Into Inv_OutboundList_Detail (OutboundListID,VendorID,ProductName,Quantity,UnitPrice,Amount) Values ({0},{1},'货{1}',{2},{3},{4})",
                 slipID, vendorID, quantity, unitPrice, quantity * unitPrice));
             return InvOutboundListDetails.GetNewID();
@@ -26,7 +26,7 @@ namespace IxsaZo.Portal.DAC.Tests
 
         private static void Post(int slipID, int typeID, int dealerID)
         {
-            MasterDataTests.ExecuteSql(string.Format("Update Inv_OutboundList Set Status=9, OutboundTypeID={1}, DealerID={2} Where OutboundListID={0}", slipID, typeID, dealerID));
+            ExecuteSql(string.Format("Update Inv_OutboundList Set Status=9, OutboundTypeID={1}, DealerID={2} Where OutboundListID={0}", slipID, typeID, dealerID));
         }
 
         private static object[] Column(DataTable table, string column)
@@ -67,8 +67,8 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(18.5m, slip.RealFreight);
             Assert.Equal("s.jpg", slip.ExpressBillSmallImage);
 
-            MasterDataTests.ExecuteSql("Insert Into DealerInfo (DealerID,DealerName) Values (4,'苏州经销商')");
-            MasterDataTests.ExecuteSql("Update Inv_OutboundList Set SaleOrderSN='88', DealerID=4 Where OutboundListID=" + second);
+            ExecuteSql("Insert Into DealerInfo (DealerID,DealerName) Values (4,'苏州经销商')");
+            ExecuteSql("Update Inv_OutboundList Set SaleOrderSN='88', DealerID=4 Where OutboundListID=" + second);
             Assert.Equal("苏州经销商", InvOutboundLists.InvOutboundListGetBySaleOrderSN("88").DealerName);
             DataTable bill = InvOutboundLists.InvOutboundListGetExpressBillInfo(second);
             Assert.Equal("李四", bill.Rows[0]["收件人"]);
@@ -100,10 +100,10 @@ namespace IxsaZo.Portal.DAC.Tests
         [Fact]
         public void SlipInsertAddsTheYearNumberColumnWhenMissing()
         {
-            MasterDataTests.ExecuteSql("Alter Table Inv_OutboundList Drop Column OutboundListSN2");
+            ExecuteSql("Alter Table Inv_OutboundList Drop Column OutboundListSN2");
             int id = AddSlip(1, DateTime.Today, "甲");
             Assert.Equal(DateTime.Now.ToString("yyyy") + "000001", InvOutboundLists.InvOutboundListGetByID(id).OutboundListSN2);
-            MasterDataTests.ExecuteSql("Update Inv_OutboundList Set OutboundListSN='FH" + DateTime.Now.ToString("yyyyMMdd") + "041', OutboundListSN2='" + DateTime.Now.ToString("yyyy") + "000099'");
+            ExecuteSql("Update Inv_OutboundList Set OutboundListSN='FH" + DateTime.Now.ToString("yyyyMMdd") + "041', OutboundListSN2='" + DateTime.Now.ToString("yyyy") + "000099'");
             Assert.EndsWith("042", InvOutboundLists.GetBillNo());
             Assert.EndsWith("000100", InvOutboundLists.GetBillNoByYear());
         }
@@ -115,7 +115,7 @@ namespace IxsaZo.Portal.DAC.Tests
             company.CompanyName = "上海电机有限公司";
             CompanyInfos.CompanyInfoUpdate(company);
             int slipID = AddSlip(1, new DateTime(2024, 5, 6), "收货人");
-            MasterDataTests.ExecuteSql("Update Inv_OutboundList Set Amount=1234.5 Where OutboundListID=" + slipID);
+            ExecuteSql("Update Inv_OutboundList Set Amount=1234.5 Where OutboundListID=" + slipID);
 
             DataTable lines = InvOutboundListDetails.InvOutboundListDetailGetByOutboundListID(slipID);
             lines.Rows.Add(lines.NewRow());
@@ -187,9 +187,9 @@ namespace IxsaZo.Portal.DAC.Tests
         [Fact]
         public void J24_OutboundStatistics()
         {
-            MasterDataTests.ExecuteSql("Insert Into VendorInfo (VendorID,VendorName,ProductName,ProductCode) Values (1,'厂一','电机','M1')");
-            MasterDataTests.ExecuteSql("Insert Into VendorInfo (VendorID,VendorName,ProductName,ProductCode) Values (2,'厂二','水泵','P1')");
-            MasterDataTests.ExecuteSql("Insert Into DealerInfo (DealerID,DealerName) Values (7,'杭州经销商')");
+            ExecuteSql("Insert Into VendorInfo (VendorID,VendorName,ProductName,ProductCode) Values (1,'厂一','电机','M1')");
+            ExecuteSql("Insert Into VendorInfo (VendorID,VendorName,ProductName,ProductCode) Values (2,'厂二','水泵','P1')");
+            ExecuteSql("Insert Into DealerInfo (DealerID,DealerName) Values (7,'杭州经销商')");
             int a = AddSlip(1, new DateTime(2024, 3, 5, 9, 0, 0), "甲");
             int b = AddSlip(1, new DateTime(2024, 3, 5, 16, 0, 0), "乙");
             int c = AddSlip(1, new DateTime(2024, 3, 31, 23, 0, 0), "丙");
@@ -255,13 +255,13 @@ namespace IxsaZo.Portal.DAC.Tests
         [Fact]
         public void J25_OutboundProcedures()
         {
-            MasterDataTests.ExecuteSql("Insert Into VendorInfo (VendorID,VendorName,ProductName) Values (1,'厂一','电机')");
-            MasterDataTests.ExecuteSql("Insert Into VendorInfo (VendorID,VendorName,ProductName) Values (2,'厂二','水泵')");
-            MasterDataTests.ExecuteSql("Insert Into Inv_OutboundList (OutboundListID) Values (2500)");
-            MasterDataTests.ExecuteSql("Insert Into tbOrderGoods (OrderID,VendorID,Quantity,UnitPrice,QuantityOfOut) Values (2501,1,10,12.5,4)");
-            MasterDataTests.ExecuteSql("Insert Into tbOrderGoods (OrderID,VendorID,Quantity,UnitPrice,QuantityOfOut) Values (2501,2,5,3,5)");
-            MasterDataTests.ExecuteSql("Insert Into tbOrderGoods (OrderID,VendorID,Quantity,UnitPrice) Values (2501,2,2,3)");
-            MasterDataTests.ExecuteSql("Insert Into tbOrderGoods (OrderID,VendorID,Quantity,UnitPrice,QuantityOfOut) Values (2502,1,1,1,1)");
+            ExecuteSql("Insert Into VendorInfo (VendorID,VendorName,ProductName) Values (1,'厂一','电机')");
+            ExecuteSql("Insert Into VendorInfo (VendorID,VendorName,ProductName) Values (2,'厂二','水泵')");
+            ExecuteSql("Insert Into Inv_OutboundList (OutboundListID) Values (2500)");
+            ExecuteSql("Insert Into tbOrderGoods (OrderID,VendorID,Quantity,UnitPrice,QuantityOfOut) Values (2501,1,10,12.5,4)");
+            ExecuteSql("Insert Into tbOrderGoods (OrderID,VendorID,Quantity,UnitPrice,QuantityOfOut) Values (2501,2,5,3,5)");
+            ExecuteSql("Insert Into tbOrderGoods (OrderID,VendorID,Quantity,UnitPrice) Values (2501,2,2,3)");
+            ExecuteSql("Insert Into tbOrderGoods (OrderID,VendorID,Quantity,UnitPrice,QuantityOfOut) Values (2502,1,1,1,1)");
 
             int slipID;
             InvOutboundLists.SP_OutboundList_Sale_Generate(2501, out slipID);
@@ -279,7 +279,7 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(0, none);
             Assert.Null(InvOutboundLists.InvOutboundListGetBySaleOrderSN("2502"));
 
-            MasterDataTests.ExecuteSql("Update Inv_OutboundList_Detail Set Quantity=7 Where SO_Line_ID=1");
+            ExecuteSql("Update Inv_OutboundList_Detail Set Quantity=7 Where SO_Line_ID=1");
             Assert.Equal("商品：电机的出库数量:7大于了销售订单的可出库数量：6，请调整！\r\n", InvOutboundLists.InvOutboundListSOVerify(slipID));
             int result;
             string message;
@@ -289,24 +289,24 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(1, InvOutboundLists.InvOutboundListGetByID(slipID).Status);
 
             int second;
-            MasterDataTests.ExecuteSql("Update tbOrderGoods Set Quantity=20 Where RecID=1");
+            ExecuteSql("Update tbOrderGoods Set Quantity=20 Where RecID=1");
             InvOutboundLists.SP_Outbound_Quantity_Verify(slipID, out result, out message);
             Assert.Equal(0, result);
-            MasterDataTests.ExecuteSql("Update tbOrderGoods Set OrderID=2503 Where OrderID=2501");
+            ExecuteSql("Update tbOrderGoods Set OrderID=2503 Where OrderID=2501");
             InvOutboundLists.SP_OutboundList_Sale_Generate(2503, out second);
             Assert.Equal(2502, second);
             InvOutboundLists.SP_Outbound_Quantity_Verify(second, out result, out message);
             Assert.Equal(1, result);
             Assert.Equal("", message);
             Assert.Equal(9, InvOutboundLists.InvOutboundListGetByID(second).Status);
-            Assert.Equal(new decimal[] { 20m, 5m, 2m }, Numbers(MasterDataTests.ExecuteQuery("Select QuantityOfOut From tbOrderGoods Where OrderID=2503 Order By RecID"), "QuantityOfOut"));
+            Assert.Equal(new decimal[] { 20m, 5m, 2m }, Numbers(ExecuteQuery("Select QuantityOfOut From tbOrderGoods Where OrderID=2503 Order By RecID"), "QuantityOfOut"));
 
             InvOutboundLists.SP_OutboundList_Revoke(slipID, out result);
             Assert.Equal(0, result);
             InvOutboundLists.SP_OutboundList_Revoke(second, out result);
             Assert.Equal(1, result);
             Assert.Equal(1, InvOutboundLists.InvOutboundListGetByID(second).Status);
-            Assert.Equal(new decimal[] { 4m, 5m, 0m }, Numbers(MasterDataTests.ExecuteQuery("Select QuantityOfOut From tbOrderGoods Where OrderID=2503 Order By RecID"), "QuantityOfOut"));
+            Assert.Equal(new decimal[] { 4m, 5m, 0m }, Numbers(ExecuteQuery("Select QuantityOfOut From tbOrderGoods Where OrderID=2503 Order By RecID"), "QuantityOfOut"));
 
             Post(second, 31, 0);
             InvOutboundLists.SP_OutboundList_Revoke(second, out result);

@@ -53,7 +53,7 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal("SHDJ", byCode.Py);
             Assert.Equal(new DateTime(2024, 2, 3), byCode.Date1);
             Assert.Equal(DateTime.MinValue, byCode.Date2);
-            Assert.Equal(DBNull.Value, MasterDataTests.ExecuteQuery("Select Date2 From ProductInfo Where ProductID=" + motor).Rows[0][0]);
+            Assert.Equal(DBNull.Value, ExecuteQuery("Select Date2 From ProductInfo Where ProductID=" + motor).Rows[0][0]);
             Assert.Equal(pump, ProductInfos.ProductInfoGeByPrefix("6901").ProductID);
 
             byCode.Remark = "主推";
@@ -62,7 +62,7 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal("末字段", ProductInfos.ProductInfoGeByBarCode("6901001").CustomField30);
             ProductSorts.ProductSortInsert(0, "电机", 1, 0, "");
             int sort = ProductSorts.ProductSortGeSortIDBySortName("电机");
-            MasterDataTests.ExecuteSql("Insert Into EquipCategory (CategoryName,SortID,SortName) Values ('电机'," + sort + ",'电机')");
+            ExecuteSql("Insert Into EquipCategory (CategoryName,SortID,SortName) Values ('电机'," + sort + ",'电机')");
             Assert.Equal(1, ProductInfos.ProductInfoUpdate(motor, "上海电机Y2", "Y2-90", 880.5m, 800m, 0m, "三相", "改", 3));
             Assert.Equal(1, ProductInfos.ProductInfoUpdatePY(motor, "SHDJY2"));
             Assert.Equal(1, ProductInfos.ProductInfoUpdateBarCode(motor, "6909999"));
@@ -96,8 +96,8 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(1, ProductInfos.ProductInfoRestore(old));
             Assert.Empty(ProductInfos.ProductInfoGetStopList(0, "").Rows);
 
-            MasterDataTests.ExecuteSql("Insert Into Inv_OutboundList (OutboundListID) Values (1)");
-            MasterDataTests.ExecuteSql("Insert Into Inv_OutboundList_Detail (OutboundListID,ProductID) Values (1," + pump + ")");
+            ExecuteSql("Insert Into Inv_OutboundList (OutboundListID) Values (1)");
+            ExecuteSql("Insert Into Inv_OutboundList_Detail (OutboundListID,ProductID) Values (1," + pump + ")");
             Assert.Equal(new[] { pump }, IDs(ProductInfos.ProductInfoGetListForSaled("")));
             Assert.Empty(ProductInfos.ProductInfoGetListForSaled("电机").Rows);
 
@@ -115,8 +115,8 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(motor.ToString(), JsonDocument.Parse(json).RootElement.GetProperty("rows")[0].GetProperty("id").GetString());
             json = ProductInfos.ProductInfoGetListForJson2(out rowCount, 1, 10, "A.ProductID", "desc", "");
             Assert.Equal("电机", JsonDocument.Parse(json).RootElement.GetProperty("rows")[0].GetProperty("SortName").GetString());
-            MasterDataTests.ExecuteSql("Insert Into Shop_Store (StoreID,StoreName) Values (4,'旗舰店')");
-            MasterDataTests.ExecuteSql("Update ProductInfo Set StoreID=4 Where ProductID=" + pump);
+            ExecuteSql("Insert Into Shop_Store (StoreID,StoreName) Values (4,'旗舰店')");
+            ExecuteSql("Update ProductInfo Set StoreID=4 Where ProductID=" + pump);
             json = ProductInfos.ProductInfoGetListForShop(out rowCount, 1, 10, "ProductID", "asc", 4, "");
             JsonElement shop = JsonDocument.Parse(json).RootElement.GetProperty("rows")[0];
             Assert.Equal("旗舰店", shop.GetProperty("StoreName").GetString());
@@ -125,7 +125,7 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(1, ProductInfos.ProductInfoDelete(old));
             Assert.Null(ProductInfos.ProductInfoGeByBarCode("7700001"));
 
-            MasterDataTests.ExecuteSql("Insert Into VendorInfo (VendorName,ProductID,ProductName) Values ('厂家'," + pump + ",'水泵')");
+            ExecuteSql("Insert Into VendorInfo (VendorName,ProductID,ProductName) Values ('厂家'," + pump + ",'水泵')");
             Assert.Equal("水泵", ProductInfos.ProductInfoGeByProductID(pump).ProductName);
         }
 
@@ -149,10 +149,10 @@ namespace IxsaZo.Portal.DAC.Tests
         public void QuantityColumnAddedOnlyWhenMissing()
         {
             ProductInfos.AddQuantityField();
-            MasterDataTests.ExecuteSql("Alter Table ProductInfo Drop Column Quantity");
-            Assert.False(MasterDataTests.ExecuteQuery("Select * From ProductInfo").Columns.Contains("Quantity"));
+            ExecuteSql("Alter Table ProductInfo Drop Column Quantity");
+            Assert.False(ExecuteQuery("Select * From ProductInfo").Columns.Contains("Quantity"));
             ProductInfos.AddQuantityField();
-            Assert.True(MasterDataTests.ExecuteQuery("Select * From ProductInfo").Columns.Contains("Quantity"));
+            Assert.True(ExecuteQuery("Select * From ProductInfo").Columns.Contains("Quantity"));
             ProductInfos.AddQuantityField();
         }
 
@@ -170,7 +170,7 @@ namespace IxsaZo.Portal.DAC.Tests
 
             string json = ProductInfos.ProductInfoGetListForJson2(out rowCount, 2, 4, "ProductID", "asc", "");
             Assert.Equal(0, rowCount);
-            MasterDataTests.ExecuteSql("Update ProductInfo Set CanSell=1");
+            ExecuteSql("Update ProductInfo Set CanSell=1");
             json = ProductInfos.ProductInfoGetListForJson2(out rowCount, 2, 4, "ProductID", "asc", "");
             JsonElement root = JsonDocument.Parse(json).RootElement;
             Assert.Equal(6, rowCount);
@@ -182,12 +182,12 @@ namespace IxsaZo.Portal.DAC.Tests
         [Fact]
         public void NearerStoreComesFirst()
         {
-            MasterDataTests.ExecuteSql("Insert Into Shop_Store (StoreID,StoreName,PosX,PosY) Values (1,'远店',116.40,39.90)");
-            MasterDataTests.ExecuteSql("Insert Into Shop_Store (StoreID,StoreName,PosX,PosY) Values (2,'近店',121.47,31.23)");
+            ExecuteSql("Insert Into Shop_Store (StoreID,StoreName,PosX,PosY) Values (1,'远店',116.40,39.90)");
+            ExecuteSql("Insert Into Shop_Store (StoreID,StoreName,PosX,PosY) Values (2,'近店',121.47,31.23)");
             int far = AddProduct("远处的货", "F1", 1);
             int near = AddProduct("近处的货", "N1", 1);
-            MasterDataTests.ExecuteSql("Update ProductInfo Set SalesCategoryID=8, StoreID=1 Where ProductID=" + far);
-            MasterDataTests.ExecuteSql("Update ProductInfo Set SalesCategoryID=8, StoreID=2 Where ProductID=" + near);
+            ExecuteSql("Update ProductInfo Set SalesCategoryID=8, StoreID=1 Where ProductID=" + far);
+            ExecuteSql("Update ProductInfo Set SalesCategoryID=8, StoreID=2 Where ProductID=" + near);
             int rowCount;
             ProductInfoList list = ProductInfos.ProductInfoGetListByCategoryID(out rowCount, 1, 10, 8, 31.2304m, 121.4737m, 0, "");
             Assert.Equal(new[] { near, far }, IDs(list));

@@ -24,7 +24,7 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal("张三", UserInfos.UserInfoLoginWithMD5("zhang", "h1").UserName);
             Assert.Null(UserInfos.UserInfoLoginWithMD5("zhang", "p1"));
             Assert.Null(UserInfos.UserInfoLoginByAdmin("zhang", "h1"));
-            MasterDataTests.ExecuteSql("Update UserInfo Set UserType=1 Where UserID=" + id);
+            ExecuteSql("Update UserInfo Set UserType=1 Where UserID=" + id);
             Assert.Equal(id, UserInfos.UserInfoLoginByAdmin("zhang", "h1").UserID);
 
             Assert.Equal(id, UserInfos.UserInfoUpdate(id, "zhangsan", "张三丰", 80, "改"));
@@ -75,7 +75,7 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Null(MemberInfos.MemberInfoGeByMemberID(12));
 
             Assert.Equal(1, LeaveMessages.LeaveMessageInsert("王五", "w@x.cn", "请联系我", "127.0.0.1"));
-            DataRow message = MasterDataTests.ExecuteQuery("Select * From LeaveMessage").Rows[0];
+            DataRow message = ExecuteQuery("Select * From LeaveMessage").Rows[0];
             Assert.Equal("请联系我", message["MessageContent"]);
         }
 
@@ -87,12 +87,12 @@ namespace IxsaZo.Portal.DAC.Tests
             SysRights.SysRightAdd("报表");
             SysRightList all = SysRights.SysRightGetList();
             int system = all[0].RightID, users = all[1].RightID, reports = all[2].RightID;
-            MasterDataTests.ExecuteSql("Update SysRight Set RightLevel=1, Pos=2, ParentRightID=0 Where RightID=" + system);
-            MasterDataTests.ExecuteSql("Update SysRight Set RightLevel=2, Pos=1, ParentRightID=" + system + ", Url='user.aspx' Where RightID=" + users);
-            MasterDataTests.ExecuteSql("Update SysRight Set RightLevel=2, Pos=2, ParentRightID=" + system + ", Url='report.aspx' Where RightID=" + reports);
-            MasterDataTests.ExecuteSql("Insert Into SysRoleRight (RoleID,RightID) Values (5," + system + ")");
-            MasterDataTests.ExecuteSql("Insert Into SysRoleRight (RoleID,RightID) Values (5," + users + ")");
-            MasterDataTests.ExecuteSql("Insert Into SysUserRole (UserID,RoleID) Values (7,5)");
+            ExecuteSql("Update SysRight Set RightLevel=1, Pos=2, ParentRightID=0 Where RightID=" + system);
+            ExecuteSql("Update SysRight Set RightLevel=2, Pos=1, ParentRightID=" + system + ", Url='user.aspx' Where RightID=" + users);
+            ExecuteSql("Update SysRight Set RightLevel=2, Pos=2, ParentRightID=" + system + ", Url='report.aspx' Where RightID=" + reports);
+            ExecuteSql("Insert Into SysRoleRight (RoleID,RightID) Values (5," + system + ")");
+            ExecuteSql("Insert Into SysRoleRight (RoleID,RightID) Values (5," + users + ")");
+            ExecuteSql("Insert Into SysUserRole (UserID,RoleID) Values (7,5)");
 
             Assert.Equal(1, SysRights.SysRightUpdate(reports, "报表中心"));
             Assert.Equal("报表中心", SysRights.SysRightGeByRightID(reports).RightName);
