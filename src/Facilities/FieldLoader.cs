@@ -55,13 +55,6 @@ namespace IxsaZo.Portal.Facilities
                 field = SafeConvert.ToDecimal(value);
         }
 
-        public void LoadDouble(string column, ref double field)
-        {
-            object value;
-            if (TryGetValue(column, out value))
-                field = SafeConvert.ToDouble(value);
-        }
-
         public void LoadDateTime(string column, ref DateTime field)
         {
             object value;

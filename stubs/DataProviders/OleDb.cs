@@ -22,7 +22,6 @@ namespace System.Data.OleDb
 
     public sealed class OleDbConnection : StandInConnection
     {
-        public OleDbConnection() { }
         public OleDbConnection(string connectionString) : base(connectionString) { }
 
         public new OleDbTransaction BeginTransaction() { return (OleDbTransaction)base.BeginTransaction(); }
@@ -56,7 +55,6 @@ namespace System.Data.OleDb
     public sealed class OleDbCommand : StandInCommand
     {
         public OleDbCommand() { }
-        public OleDbCommand(string cmdText) { CommandText = cmdText; }
         public OleDbCommand(string cmdText, OleDbConnection connection) { CommandText = cmdText; Connection = connection; }
 
         public new OleDbDataReader ExecuteReader() { return (OleDbDataReader)base.ExecuteReader(); }
@@ -77,7 +75,5 @@ namespace System.Data.OleDb
 
     public sealed class OleDbDataAdapter : StandInDataAdapter
     {
-        public OleDbDataAdapter() { }
-        public OleDbDataAdapter(OleDbCommand selectCommand) { SelectCommand = selectCommand; }
     }
 }

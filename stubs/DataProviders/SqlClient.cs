@@ -8,10 +8,7 @@ namespace System.Data.SqlClient
 {
     public sealed class SqlConnection : StandInConnection
     {
-        public SqlConnection() { }
         public SqlConnection(string connectionString) : base(connectionString) { }
-
-        public new SqlTransaction BeginTransaction() { return (SqlTransaction)base.BeginTransaction(); }
 
         internal override StandInTransaction CreateTransaction(SqliteTransaction inner) { return new SqlTransaction(this, inner); }
         protected override System.Data.Common.DbCommand CreateDbCommand() { return new SqlCommand("", this); }
@@ -20,26 +17,18 @@ namespace System.Data.SqlClient
     public sealed class SqlTransaction : StandInTransaction
     {
         internal SqlTransaction(SqlConnection connection, SqliteTransaction inner) : base(connection, inner) { }
-        public new SqlConnection Connection { get { return (SqlConnection)DbConnection; } }
     }
 
     public sealed class SqlParameter : StandInParameter
     {
         public SqlParameter() { }
         public SqlParameter(string name, SqlDbType dbType) { ParameterName = name; SqlDbType = dbType; }
-        public SqlParameter(string name, SqlDbType dbType, int size) : this(name, dbType) { Size = size; }
-        public SqlParameter(string name, object value) { ParameterName = name; Value = value; }
         public SqlDbType SqlDbType { get; set; } = SqlDbType.NVarChar;
     }
 
     public sealed class SqlCommand : StandInCommand
     {
-        public SqlCommand() { }
-        public SqlCommand(string cmdText) { CommandText = cmdText; }
         public SqlCommand(string cmdText, SqlConnection connection) { CommandText = cmdText; Connection = connection; }
-
-        public new SqlDataReader ExecuteReader() { return (SqlDataReader)base.ExecuteReader(); }
-        public new SqlDataReader ExecuteReader(CommandBehavior behavior) { return (SqlDataReader)base.ExecuteReader(behavior); }
 
         protected override System.Data.Common.DbParameter CreateDbParameter() { return new SqlParameter(); }
 
@@ -56,7 +45,5 @@ namespace System.Data.SqlClient
 
     public sealed class SqlDataAdapter : StandInDataAdapter
     {
-        public SqlDataAdapter() { }
-        public SqlDataAdapter(SqlCommand selectCommand) { SelectCommand = selectCommand; }
     }
 }
