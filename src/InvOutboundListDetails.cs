@@ -83,7 +83,7 @@ namespace IxsaZo.Portal.DAC
             int pageStart = (pageNo - 1) * pageSize;
             
             //采用not In分页
-            string sql = "Select A.*,B.OrgName,B.OrgName,B.OutboundDate,B.OutboundListSN,B.OutboundListSN2  " +
+            string sql = "Select top @PageSize A.*,B.OrgName,B.OrgName,B.OutboundDate,B.OutboundListSN,B.OutboundListSN2  " +
                                 "from Inv_OutboundList_Detail A  Left Join Inv_OutboundList B ON (A.OutboundListID = B.OutboundListID)  " +
                                 "Where A.DetailID not in (select top @pageStart DetailID From Inv_OutboundList_Detail A  " +
                                 "Left Join Inv_OutboundList B ON (A.OutboundListID = B.OutboundListID)  " +

@@ -176,6 +176,7 @@ namespace IxsaZo.Portal.DAC.Tests
             DataTable statPage = InvOutboundListDetails.InvOutboundListDetailGetStatDetail("", "", DateTime.MinValue, DateTime.MinValue, out rowCount, 2, 2);
             Assert.Equal(3, rowCount);
             Assert.Equal(new object[] { "V2" }, Column(statPage, "ProductCode"));
+            Assert.Equal(new object[] { "水泵" }, Column(InvOutboundListDetails.InvOutboundListDetailGetStatDetail("", "", DateTime.MinValue, DateTime.MinValue, out rowCount, 2, 1), "ProductName"));
             Assert.Equal(2, InvOutboundListDetails.InvOutboundListDetailGetStatDetail("", "", DateTime.MinValue, DateTime.MinValue, out rowCount, 1, 2).Rows.Count);
 
             object[] ids = Column(InvOutboundListDetails.InvOutboundListDetailGetByOutboundListID(slipID), "DetailID");
