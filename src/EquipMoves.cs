@@ -485,8 +485,8 @@ namespace IxsaZo.Portal.DAC
 
             string strSQL = @"Select A.*,B.EquipName,B.EquipCode,C.DeptName,E.StatusName From ((
                                 (SELECT TOP @PageSize * FROM 
-                                (SELECT TOP @totalCount * FROM EquipMove Where Status = 9 {0} ORDER BY EquipID DESC) 
-                                ORDER BY EquipID ) A
+                                (SELECT TOP @totalCount * FROM EquipMove Where Status = 9 {0} ORDER BY MoveID DESC) 
+                                ORDER BY MoveID ) A
                                 Left Join EquipInfo B On (A.EquipID=B.EquipID))
                                 Left Join SysDeptInfo C On (A.DeptID=C.DeptID))
                                 Left Join EquipMoveStatus E On (A.Status=E.StatusID) ";

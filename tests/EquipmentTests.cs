@@ -215,6 +215,12 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Single(EquipMoves.EquipMoveGetListByEquipID(lathe).Rows);
             Assert.Equal(new[] { "钻床", "车床" }, EquipMoves.EquipMoveGetDetail(0, from, to, "调拨").Rows.Cast<DataRow>().Select(r => (string)r["EquipName"]).ToArray());
             Assert.Single(EquipMoves.EquipMoveGetDetail(lathe, 0, 0, "").Rows);
+            int later = EquipMoves.EquipMoveAdd(move);
+            EquipMoves.EquipMoveSubmit(later);
+            EquipMoves.EquipMoveExam(later, 5, "同意");
+            int rowCount;
+            Assert.Equal(later, EquipMoves.EquipMoveGetList(out rowCount, 1, 1, 0, 0, "").Rows[0]["MoveID"]);
+            Assert.Equal(moveID, EquipMoves.EquipMoveGetList(out rowCount, 2, 1, 0, 0, "").Rows[0]["MoveID"]);
 
             Assert.Equal(1, EquipMoves.EquipMoveDelete(moveID));
             Assert.Null(EquipMoves.EquipMoveGetByMoveID(moveID));
