@@ -324,11 +324,15 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(0, EquipStatuss.EquipStatusGetStatusIDByStatusName(" "));
             int count = EquipStatuss.EquipStatusGet().Count;
 
-            int id = EquipStatuss.EquipStatusInsert(0, "待检", 5, "");
+            int id = EquipStatuss.EquipStatusInsert(0, "借出", 5, "");
             Assert.Equal(id, EquipStatuss.GetNewID());
             Assert.Equal(count + 1, EquipStatuss.EquipStatusGetList().Rows.Count);
-            EquipStatuss.EquipStatusUpdate(id, "送检", "S5", "改");
-            Assert.Equal("送检", EquipStatuss.EquipStatusGetByStatusID(id).CategoryName);
+            EquipStatuss.EquipStatusUpdate(id, "出借", "S5", "改");
+            Assert.Equal(id, EquipStatuss.EquipStatusGetStatusIDByStatusName("出借"));
+            EquipInfoObject lent = new EquipInfoObject();
+            lent.Status = id;
+            EquipInfos.EquipInfoAdd(lent);
+            Assert.Equal("出借", EquipInfos.EquipInfoGetByEquipID((int)ExecuteQuery("Select Max(EquipID) As ID From EquipInfo").Rows[0]["ID"]).StatusName);
             Assert.Equal(1, EquipStatuss.EquipStatusUpdateParentID(id, 1));
             Assert.Equal(1, EquipStatuss.EquipStatusGetByStatusID(id).ParentStatusID);
 

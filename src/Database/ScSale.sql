@@ -231,17 +231,17 @@ CREATE TABLE EquipCategory (
 
 CREATE TABLE EquipStatus (
     StatusID INTEGER PRIMARY KEY AUTOINCREMENT,
-    StatusName TEXT,
+    StatusName TEXT GENERATED ALWAYS AS (CategoryName),
     ParentStatusID INT,
     CategoryName TEXT,
     CategoryCode TEXT,
     OrderNo INT,
     Remark TEXT
 );
-INSERT INTO EquipStatus (StatusID,StatusName,ParentStatusID,CategoryName,CategoryCode,OrderNo,Remark) VALUES (1, '在用', 0, '在用', '', 1, '');
-INSERT INTO EquipStatus (StatusID,StatusName,ParentStatusID,CategoryName,CategoryCode,OrderNo,Remark) VALUES (2, '闲置', 0, '闲置', '', 2, '');
-INSERT INTO EquipStatus (StatusID,StatusName,ParentStatusID,CategoryName,CategoryCode,OrderNo,Remark) VALUES (3, '维修', 0, '维修', '', 3, '');
-INSERT INTO EquipStatus (StatusID,StatusName,ParentStatusID,CategoryName,CategoryCode,OrderNo,Remark) VALUES (4, '报废', 0, '报废', '', 4, '');
+INSERT INTO EquipStatus (StatusID,ParentStatusID,CategoryName,CategoryCode,OrderNo,Remark) VALUES (1, 0, '在用', '', 1, '');
+INSERT INTO EquipStatus (StatusID,ParentStatusID,CategoryName,CategoryCode,OrderNo,Remark) VALUES (2, 0, '闲置', '', 2, '');
+INSERT INTO EquipStatus (StatusID,ParentStatusID,CategoryName,CategoryCode,OrderNo,Remark) VALUES (3, 0, '维修', '', 3, '');
+INSERT INTO EquipStatus (StatusID,ParentStatusID,CategoryName,CategoryCode,OrderNo,Remark) VALUES (4, 0, '报废', '', 4, '');
 
 CREATE TABLE EquipInfo (
     EquipID INTEGER PRIMARY KEY AUTOINCREMENT,
