@@ -143,6 +143,7 @@ namespace IxsaZo.Portal.DAC.Tests
                 Assert.NotEqual(made.ProductID, ProductInfos.ProductInfoGeByProducName(conn, "上海电机", "M1", "4kW", "Y2").ProductID);
             }
             Assert.Equal(2, ProductInfos.GetNewID());
+            Assert.Equal(2, ProductInfos.ProductInfoGetList().Count);
         }
 
         [Fact]

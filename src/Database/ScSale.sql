@@ -446,7 +446,7 @@ CREATE TABLE ProductInfo (
     Date2 DATETIME,
     ColorID INT,
     AddDate DATETIME,
-    State INT,
+    State INT DEFAULT 1,
     CanSell INT,
     ProductIntro TEXT,
     ProductImg TEXT,
