@@ -275,6 +275,9 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(new decimal[] { 6m, 2m }, Numbers(lines, "Quantity"));
             Assert.Equal(new decimal[] { 75m, 6m }, Numbers(lines, "Amount"));
             Assert.Equal(new object[] { 1, 3 }, Column(lines, "SO_Line_ID"));
+            Assert.Equal(new object[] { "电机", "水泵" }, Column(lines, "ProductName"));
+            Assert.Equal("FH" + DateTime.Now.ToString("yyyyMMdd") + "001", slip.OutboundListSN);
+            Assert.Equal(DateTime.Now.ToString("yyyy") + "000001", slip.OutboundListSN2);
             int none;
             InvOutboundLists.SP_OutboundList_Sale_Generate(2502, out none);
             Assert.Equal(0, none);
@@ -294,8 +297,11 @@ namespace IxsaZo.Portal.DAC.Tests
             InvOutboundLists.SP_Outbound_Quantity_Verify(slipID, out result, out message);
             Assert.Equal(0, result);
             ExecuteSql("Update tbOrderGoods Set OrderID=2503 Where OrderID=2501");
+            string billNo = InvOutboundLists.GetBillNo(), billNoByYear = InvOutboundLists.GetBillNoByYear();
             InvOutboundLists.SP_OutboundList_Sale_Generate(2503, out second);
             Assert.Equal(2502, second);
+            Assert.Equal(billNo, InvOutboundLists.InvOutboundListGetByID(second).OutboundListSN);
+            Assert.Equal(billNoByYear, InvOutboundLists.InvOutboundListGetByID(second).OutboundListSN2);
             InvOutboundLists.SP_Outbound_Quantity_Verify(second, out result, out message);
             Assert.Equal(1, result);
             Assert.Equal("", message);

@@ -578,20 +578,28 @@ CREATE TABLE Procedures (
 -- Stored procedures: each body is a batch run with the caller's parameters; SELECT @name = expr
 -- sets a parameter (or a local value) for the statements after it.
 
--- Makes a slip (Status 1, type 31) from a sale order's lines that still have an open quantity;
--- @Result is the new slip's ID, 0 when nothing is open.
+-- Makes a slip (Status 1, type 31, the next daily and yearly numbers) from a sale order's lines
+-- that still have an open quantity, each named after its product; @Result is the new slip's ID,
+-- 0 when nothing is open.
 INSERT INTO Procedures (Name, Body) VALUES ('SP_OutboundList_Sale_Generate', '
 SELECT @Result = CASE WHEN EXISTS (SELECT 1 FROM tbOrderGoods
     WHERE OrderID = @OrderID AND Quantity - IsNull(QuantityOfOut, 0) > 0) THEN 1 ELSE 0 END;
-INSERT INTO Inv_OutboundList (Status, OutboundTypeID, SaleOrderSN, OutboundDate)
-    SELECT 1, 31, @OrderID, GetDate() WHERE @Result = 1;
+SELECT @Day = ''FH'' || strftime(''%Y%m%d'', GetDate());
+SELECT @Year = strftime(''%Y'', GetDate());
+INSERT INTO Inv_OutboundList (Status, OutboundTypeID, SaleOrderSN, OutboundDate, OutboundListSN, OutboundListSN2)
+    SELECT 1, 31, @OrderID, GetDate(),
+        @Day || substr(''000'' || (IsNull((SELECT CAST(substr(Max(OutboundListSN), 11) AS INTEGER)
+            FROM Inv_OutboundList WHERE OutboundListSN LIKE @Day || ''%''), 0) + 1), -3),
+        @Year || substr(''000000'' || (IsNull((SELECT CAST(substr(Max(OutboundListSN2), 5) AS INTEGER)
+            FROM Inv_OutboundList WHERE OutboundListSN2 LIKE @Year || ''%''), 0) + 1), -6)
+    WHERE @Result = 1;
 SELECT @Result = CASE WHEN @Result = 1 THEN IDENT_CURRENT(''Inv_OutboundList'') ELSE 0 END;
-INSERT INTO Inv_OutboundList_Detail (OutboundListID, VendorID, Quantity, UnitPrice, Amount, SO_Header_ID, SO_Line_ID)
-    SELECT @Result, VendorID, Quantity - IsNull(QuantityOfOut, 0), UnitPrice,
-        (Quantity - IsNull(QuantityOfOut, 0)) * UnitPrice, OrderID, RecID
-    FROM tbOrderGoods
-    WHERE OrderID = @OrderID AND Quantity - IsNull(QuantityOfOut, 0) > 0 AND @Result > 0
-    ORDER BY RecID;
+INSERT INTO Inv_OutboundList_Detail (OutboundListID, VendorID, ProductName, ProductCode, ProductSpec, Quantity, UnitPrice, Amount, SO_Header_ID, SO_Line_ID)
+    SELECT @Result, G.VendorID, V.ProductName, V.ProductCode, V.ProductSpec, G.Quantity - IsNull(G.QuantityOfOut, 0), G.UnitPrice,
+        (G.Quantity - IsNull(G.QuantityOfOut, 0)) * G.UnitPrice, G.OrderID, G.RecID
+    FROM tbOrderGoods G LEFT JOIN VendorInfo V ON G.VendorID = V.VendorID
+    WHERE G.OrderID = @OrderID AND G.Quantity - IsNull(G.QuantityOfOut, 0) > 0 AND @Result > 0
+    ORDER BY G.RecID;
 ');
 
 -- Posts a slip (Status 9, its quantities added to the sale-order lines) when every line fits
