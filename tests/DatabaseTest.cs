@@ -20,8 +20,7 @@ namespace IxsaZo.Portal.DAC.Tests
 
         protected DatabaseTest()
         {
-            // CommonDB lowercases its folder, so the folder name is lower case.
-            Folder = Path.Combine(Path.GetTempPath(), "scsale-" + Guid.NewGuid().ToString("N"));
+            Folder = Path.Combine(Path.GetTempPath(), "ScSale-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
             DbPath = Path.Combine(Folder, "ScSale.mdb");
             using (SqliteConnection conn = new SqliteConnection("Data Source=" + DbPath))

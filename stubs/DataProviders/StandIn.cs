@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Globalization;
+using System.IO;
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
@@ -54,7 +55,7 @@ namespace DataProviders
         {
             if (Inner != null) throw new InvalidOperationException("The connection is already open.");
             SqliteConnectionStringBuilder builder = new SqliteConnectionStringBuilder();
-            builder.DataSource = DataSource;
+            builder.DataSource = FindIgnoringCase(DataSource);
             builder.Mode = SqliteOpenMode.ReadWrite;
             SqliteConnection inner = new SqliteConnection(builder.ToString());
             inner.Open();
@@ -65,6 +66,28 @@ namespace DataProviders
                 pragma.ExecuteNonQuery();
             }
             Inner = inner;
+        }
+
+        /// <summary>
+        /// The path as written when it exists, else the existing file whose path matches it
+        /// ignoring case, as Jet finds it on Windows; else the path as written.
+        /// </summary>
+        private static string FindIgnoringCase(string path)
+        {
+            if (path == "" || File.Exists(path)) return path;
+            string full = Path.GetFullPath(path);
+            string found = Path.GetPathRoot(full);
+            foreach (string part in full.Substring(found.Length).Split('/'))
+            {
+                if (part == "") continue;
+                string next = null;
+                if (Directory.Exists(found))
+                    foreach (string entry in Directory.EnumerateFileSystemEntries(found))
+                        if (string.Equals(Path.GetFileName(entry), part, StringComparison.OrdinalIgnoreCase)) { next = entry; break; }
+                if (next == null) return path;
+                found = next;
+            }
+            return found;
         }
 
         public override void Close()
