@@ -156,6 +156,7 @@ namespace IxsaZo.Portal.DAC.Tests
             db.Close();
             Assert.False(db.State);
 
+            Assert.Equal(1, db.GetIdentValue(OleDbHelper.CONN_STRING, null, "ArticleInfo"));
             db.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, "Insert Into ArticleType (ArticleTypeName) Values ('新闻')");
             OleDbParameter[] cached = { new OleDbParameter("@ArticleTypeID", OleDbType.Integer), new OleDbParameter("@ArticleTitle", OleDbType.VarChar), new OleDbParameter("@AddDate", OleDbType.Date) };
             db.CacheParameters("article", cached);

@@ -46,7 +46,7 @@ namespace DataProviders
             sql = ReplaceInCode(sql, @"\bdbo\.", m => "");
             sql = ReplaceInCode(sql, @"\bIsNull\s*\(", m => "ifnull(");
             sql = ReplaceInCode(sql, @"\bIDENT_CURRENT\s*\(\s*'([^']*)'\s*\)",
-                m => "(SELECT seq FROM sqlite_sequence WHERE name = '" + m.Groups[1].Value + "' COLLATE NOCASE)");
+                m => "ifnull((SELECT seq FROM sqlite_sequence WHERE name = '" + m.Groups[1].Value + "' COLLATE NOCASE), 1)");
             sql = ReplaceInCode(sql, @"\b(DateAdd|DateName|DatePart|DateDiff)\s*\(\s*(\w+)\s*,", m => m.Groups[1].Value + "('" + m.Groups[2].Value + "',");
             return RewriteTop(sql);
         }
