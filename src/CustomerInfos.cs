@@ -97,9 +97,9 @@ namespace IxsaZo.Portal.DAC
             int result = 0;
 
             string strSql = @"INSERT INTO CustomerInfo(CustomerName,CustomerCode,ContactMan,MobilePhone,ContactPhone,Address,Email,
-                                QQ,AccountBank,AccountNo,CustomerShortName,PY,MemberID,Remark)
+                                QQ,AccountBank,AccountNo,CustomerShortName,TermOfReceive,Currency,TaxRate,PY,MemberID,Remark)
                               VALUES(@CustomerName,@CustomerCode,@ContactMan,@MobilePhone,@ContactPhone,@Address,@Email,
-                                @QQ,@AccountBank,@AccountNo,@CustomerShortName,@PY,@MemberID,@Remark)";
+                                @QQ,@AccountBank,@AccountNo,@CustomerShortName,@TermOfReceive,@Currency,@TaxRate,@PY,@MemberID,@Remark)";
             OleDbParameter[] parameters ={
 					new OleDbParameter("@CustomerName",OleDbType.VarChar),
                     new OleDbParameter("@CustomerCode",OleDbType.VarChar),
@@ -112,6 +112,9 @@ namespace IxsaZo.Portal.DAC
                     new OleDbParameter("@AccountBank",OleDbType.VarChar),
                     new OleDbParameter("@AccountNo",OleDbType.VarChar),
                     new OleDbParameter("@CustomerShortName",OleDbType.VarChar),
+                    new OleDbParameter("@TermOfReceive",OleDbType.VarChar),
+                    new OleDbParameter("@Currency",OleDbType.VarChar),
+                    new OleDbParameter("@TaxRate",OleDbType.Decimal),
                     new OleDbParameter("@PY",OleDbType.VarChar),
                     new OleDbParameter("@MemberID",OleDbType.Integer),
                     new OleDbParameter("@Remark",OleDbType.VarChar)
@@ -130,13 +133,19 @@ namespace IxsaZo.Portal.DAC
             parameters[8].Value = AccountBank;
             parameters[9].Value = AccountNo;
             parameters[10].Value = CustomerShortName;
-            parameters[11].Value = PY;
-            parameters[12].Value = MemberID;
-            parameters[13].Value = Remark;
+            parameters[11].Value = TermOfReceive;
+            parameters[12].Value = Currency;
+            parameters[13].Value = TaxRate;
+            parameters[14].Value = PY;
+            parameters[15].Value = MemberID;
+            parameters[16].Value = Remark;
 
-            OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, strSql, parameters);
-
-            result = 0;
+            // The new CustomerID, read on the connection that inserted the row.
+            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
+            {
+                OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, strSql, parameters);
+                result = OleDbHelper.GetIdentity(conn);
+            }
 
             return result;
         }
@@ -294,14 +303,15 @@ namespace IxsaZo.Portal.DAC
                 SortDirect = "ASC";
 
             strSql = string.Format(strSql, SortField, SortDirect, strWhere);
+            // Positional binding: the order in which the placeholders first appear.
             OleDbParameter[] parameters ={
-					new OleDbParameter("@PAGE_NO",OleDbType.Integer),
+					new OleDbParameter("@Key",OleDbType.VarChar),
 					new OleDbParameter("@PAGE_SIZE",OleDbType.Integer),
-					new OleDbParameter("@Key",OleDbType.VarChar)
+					new OleDbParameter("@PAGE_NO",OleDbType.Integer)
 				};
-            parameters[0].Value = pageNo;
+            parameters[0].Value = "%" + Key + "%";
             parameters[1].Value = pageSize;
-            parameters[2].Value = "%" + Key + "%";
+            parameters[2].Value = pageNo;
 
             DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, strSql, parameters);
 
@@ -324,11 +334,11 @@ namespace IxsaZo.Portal.DAC
             }
 
             //计算总页数
-            int iPages = rowCount / pageSize + 1;
+            int iPages = (rowCount + pageSize - 1) / pageSize;
 
-            // iPages is rowCount / pageSize + 1 with integer division, so 45 rows at 20 per page
-            // give 3. A pageSize of zero throws DivideByZeroException at that division, after both
-            // queries have already run.
+            // iPages rounds up, so 45 rows at 20 per page give 3 and 40 rows give 2. A pageSize
+            // of zero throws DivideByZeroException at that division, after both queries have
+            // already run.
             result = DBCommon.GetJson(ds.Tables[0], "CustomerID", pageNo, iPages, rowCount);
 
             return result;

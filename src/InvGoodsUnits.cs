@@ -102,7 +102,12 @@ namespace IxsaZo.Portal.DAC
             parameters[0].Value = GoodsUnitName;
             parameters[1].Value = Remark;
 
-            OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, strSql, parameters);
+            // Returns the new GoodsUnitID, read on the connection that inserted the row.
+            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
+            {
+                OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, strSql, parameters);
+                result = OleDbHelper.GetIdentity(conn);
+            }
 
             return result;
         }
@@ -144,11 +149,11 @@ namespace IxsaZo.Portal.DAC
             InvGoodsUnitList result = new InvGoodsUnitList();
 
             OleDbParameter[] parameters ={
-					new OleDbParameter("@PAGE_NO",SqlDbType.Int),
-					new OleDbParameter("@PAGE_SIZE",SqlDbType.Int)
+					new OleDbParameter("@PAGE_SIZE",SqlDbType.Int),
+					new OleDbParameter("@PAGE_NO",SqlDbType.Int)
 				};
-            parameters[0].Value = pageNo;
-            parameters[1].Value = pageSize;
+            parameters[0].Value = pageSize;
+            parameters[1].Value = pageNo;
 
             using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, strSql, parameters))
             {
@@ -217,13 +222,13 @@ namespace IxsaZo.Portal.DAC
 
             strSql = string.Format(strSql, SortField, SortDirect, strWhere);
             OleDbParameter[] parameters ={
-					new OleDbParameter("@PAGE_NO",SqlDbType.Int),
+					new OleDbParameter("@Key",SqlDbType.NVarChar),
 					new OleDbParameter("@PAGE_SIZE",SqlDbType.Int),
-					new OleDbParameter("@Key",SqlDbType.NVarChar)
+					new OleDbParameter("@PAGE_NO",SqlDbType.Int)
 				};
-            parameters[0].Value = pageNo;
+            parameters[0].Value = "%" + Key + "%";
             parameters[1].Value = pageSize;
-            parameters[2].Value = "%" + Key + "%";
+            parameters[2].Value = pageNo;
 
             DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, strSql, parameters);
 
@@ -246,11 +251,11 @@ namespace IxsaZo.Portal.DAC
             }
 
             //计算总页数
-            int iPages = rowCount / pageSize + 1;
+            int iPages = (rowCount + pageSize - 1) / pageSize;
 
-            // iPages is rowCount / pageSize + 1 with integer division, so 25 rows at 10 per page
-            // give 3. A pageSize of zero throws DivideByZeroException at that division, after both
-            // queries have already run.
+            // iPages rounds up, so 25 rows at 10 per page give 3 and 20 rows give 2. A pageSize
+            // of zero throws DivideByZeroException at that division, after both queries have
+            // already run.
             result = DBCommon.GetJson(ds.Tables[0], "GoodsUnitID", pageNo, iPages, rowCount);
 
             return result;

@@ -167,11 +167,11 @@ namespace IxsaZo.Portal.DAC
             bool Flag =false ;
             string strResult2 = "";
             string strMoney,strMoney2 = "";
-            string _strNum = Num.ToString();
+            string _strNum = Math.Round(Num, 2).ToString();
             strMoney = _strNum;
             // The split at "." follows the current culture's number format. A fraction is rounded
-            // to two places, and each fraction digit is written with 角 or 分, zeros included: 12.05
-            // gives 壹拾贰元零角伍分, with no 整.
+            // to two places first (2.999 gives 叁元整), and each fraction digit is written with 角
+            // or 分, zeros included: 12.05 gives 壹拾贰元零角伍分, with no 整.
             if (_strNum.Contains("."))
             {
                 _strNum = Math.Round(Num, 2).ToString();
@@ -226,12 +226,11 @@ namespace IxsaZo.Portal.DAC
                 }
             }
 
-            // After the loop a round number like 100 reads 壹佰零元, because the zero run wrote 零 and
-            // the last zero wrote 元. When every digit after the first is zero and there are more
-            // than two digits, the first 零 is dropped, giving 壹佰元整. Two-digit numbers such as 10
-            // never get the 零 and read 壹拾元.
-            if (strMoney.Length > 2 && Count == strMoney.Length - 1)        //对10这样的数之处理  
-                strResult2 = strResult2.Remove(strResult2.IndexOf('零'), 1);
+            // After the loop a number ending in a run of zeros, like 100 or 1100, reads 壹佰零元,
+            // because the zero run wrote 零 and the last zero wrote 元. That 零 is dropped, giving
+            // 壹佰元整 and 壹仟壹佰元整. Two-digit numbers such as 10 never get the 零 and read 壹拾元.
+            if (strResult2.EndsWith("零元"))        //对10这样的数之处理  
+                strResult2 = strResult2.Remove(strResult2.Length - 2, 1);
 
             // Whole amounts end in 整.
             if (!Flag)
@@ -329,9 +328,8 @@ namespace IxsaZo.Portal.DAC
                         iOnhandDetailID, iProductID, sProductName, sProductCode, sProductSpec, sProductModal, 0, sGoodsUnitName, sGoodsUnitName2, iStorageID, pQuantity, pQuantity2, sGoodsSection, sGoodsSectionGUID, sBatchNo, sPNs,
                         pUnitPrice, pAmount, iSO_Header_ID, iSO_Line_ID, sManufacturer, sDocNumber, pProduceDate, pPeriodOfValidity, sRemark);
 
-                        // The new line's ID is read as Max(DetailID) after the insert, on a
-                        // separate connection.
-                        iDetailID = GetNewID();
+                        // The new line's ID, read on the connection that inserted it.
+                        iDetailID = OleDbHelper.GetIdentity(conn);
                     }
 
                     //修改商品信息

@@ -126,8 +126,7 @@ namespace IxsaZo.Portal.DAC
         /// </summary>
         public static int GetNewID()
         {
-            // Largest OutboundListID in the table; stays 0 if no row is read. The insert returns
-            // it as the new slip's ID.
+            // Largest OutboundListID in the table; stays 0 if no row is read.
             int NewID = 0;
             string strSqlMax = "Select Max(OutboundListID) As ID From Inv_OutboundList ";
             using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, strSqlMax, null))
@@ -207,10 +206,10 @@ namespace IxsaZo.Portal.DAC
             string BillNoByYear = GetBillNoByYear();
             string strSql = @"INSERT INTO Inv_OutboundList(OutboundListSN,OutboundListSN2,MemberID,OrgID,OrgName,OutboundDate,
                                 Consignee,ConsigneePhone,ConsigneeAddress,Quantity,Amount,TrackingNumber,ExpressCompanyID,ExpressCompany,
-                                  RealFreight,Manager,MakeBillMan, UserID,UserName,OrderSN,Remark)
+                                  RealFreight,Manager,MakeBillMan, UserID,UserName,SaleSource,OrderSN,Remark)
                               VALUES(@BillNo,@OutboundListSN2,@MemberID,@OrgID,@OrgName,@OutboundDate,
                                 @Consignee,@ConsigneePhone,@ConsigneeAddress,@Quantity,@Amount,@TrackingNumber,@ExpressCompanyID,@ExpressCompany,
-                                @RealFreight,@Manager,@MakeBillMan, @UserID,@UserName,@OrderSN,@Remark);";
+                                @RealFreight,@Manager,@MakeBillMan, @UserID,@UserName,@SaleSource,@OrderSN,@Remark);";
 
             // OleDb binds parameters by position, so this array must follow the order of the
             // placeholders in VALUES.
@@ -234,6 +233,7 @@ namespace IxsaZo.Portal.DAC
 						new OleDbParameter("@MakeBillMan", OleDbType.VarChar),
 						new OleDbParameter("@UserID", OleDbType.Integer),
 						new OleDbParameter("@UserName", OleDbType.VarChar),
+						new OleDbParameter("@SaleSource", OleDbType.Integer),
 						new OleDbParameter("@OrderSN", OleDbType.VarChar),
 						new OleDbParameter("@Remark", OleDbType.VarChar)
 			};
@@ -256,13 +256,16 @@ namespace IxsaZo.Portal.DAC
             sqlParams[16].Value = MakeBillMan;
             sqlParams[17].Value = UserID;
             sqlParams[18].Value = UserName;
-            sqlParams[19].Value = OrderSN;
-            sqlParams[20].Value = Remark;
+            sqlParams[19].Value = SaleSource;
+            sqlParams[20].Value = OrderSN;
+            sqlParams[21].Value = Remark;
 
-            OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, strSql, sqlParams);
-
-            // The ID is read back as the current maximum after the insert.
-            NewID = GetNewID();
+            // The ID is read back on the connection that inserted the slip.
+            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
+            {
+                OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, strSql, sqlParams);
+                NewID = OleDbHelper.GetIdentity(conn);
+            }
             return NewID;
         }
         /// <summary>

@@ -34,17 +34,17 @@ namespace IxsaZo.Portal.DAC
             string strSql = @"Update Inv_OutboundList Set RealFreight=@RealFreight,ExpressBillImage=@ExpressBillImage,
                    ExpressBillSmallImage=@ExpressBillSmallImage,ExpressBillBigImage=@ExpressBillBigImage Where OutboundListID=@OutboundListID;";
             OleDbParameter[] sqlParams = new OleDbParameter[]{
-                new OleDbParameter("@OutboundListID", OleDbType.Integer),
                 new OleDbParameter("@RealFreight", OleDbType.Decimal),
                 new OleDbParameter("@ExpressBillImage", OleDbType.VarChar),
                 new OleDbParameter("@ExpressBillSmallImage", OleDbType.VarChar),
                 new OleDbParameter("@ExpressBillBigImage", OleDbType.VarChar),
+                new OleDbParameter("@OutboundListID", OleDbType.Integer),
 			};
-            sqlParams[0].Value = OutboundListID;
-            sqlParams[1].Value = RealFreight;
-            sqlParams[2].Value = ExpressBillImage;
-            sqlParams[3].Value = ExpressBillSmallImage;
-            sqlParams[4].Value = ExpressBillBigImage;
+            sqlParams[0].Value = RealFreight;
+            sqlParams[1].Value = ExpressBillImage;
+            sqlParams[2].Value = ExpressBillSmallImage;
+            sqlParams[3].Value = ExpressBillBigImage;
+            sqlParams[4].Value = OutboundListID;
             OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, strSql, sqlParams);
         }
 
@@ -306,7 +306,7 @@ namespace IxsaZo.Portal.DAC
 
             if (OutboundTypeID > 0)
             {
-                strOrder += string.Format(" And {0}OutboundTypeID>='{1}' ", strKey, OutboundTypeID);
+                strOrder += string.Format(" And {0}OutboundTypeID='{1}' ", strKey, OutboundTypeID);
             }
 
             // DateTime.MinValue means no bound; the same holds for EndDate.
@@ -331,11 +331,11 @@ namespace IxsaZo.Portal.DAC
 
             VendorInfoList List = new VendorInfoList();
             OleDbParameter[] sqlParams = new OleDbParameter[]{			
-				new OleDbParameter("@PAGE_NO", OleDbType.Integer),
-                new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
+				new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
+                new OleDbParameter("@PAGE_NO", OleDbType.Integer),
 			};
-            sqlParams[0].Value = pageNo;
-            sqlParams[1].Value = pageSize;
+            sqlParams[0].Value = pageSize;
+            sqlParams[1].Value = pageNo;
             DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, strSql, sqlParams);
 
             DataTable table = ds.Tables[0];
@@ -517,7 +517,7 @@ namespace IxsaZo.Portal.DAC
             // 9, type 31 slips count, and days without any lines are absent rather than zero.
             string strSql = @"Select A.StatDay,Sum(B.Quantity) As Quantity,Sum(B.Amount) As Amount
                                 FROM (Select Cast(DateName(day,OutboundDate) As int) As StatDay,OutboundListID,OutboundDate,Status,OutboundTypeID 
-                                  From Inv_OutboundList Where DateName(year,OutboundDate)=@StatYear And DateName(month,OutboundDate)=@StatMonth) A 
+                                  From Inv_OutboundList Where DateName(year,OutboundDate)=@StatYear And DatePart(month,OutboundDate)=@StatMonth) A 
                                 Inner Join Inv_OutboundList_Detail B On (A.OutboundListID = B.OutboundListID) 
                                 Where A.Status=9 And A.OutboundTypeID =31 {0}
                                 Group by A.StatDay
@@ -663,7 +663,7 @@ namespace IxsaZo.Portal.DAC
             // One row per month of StatYear that has status 9, type 31 lines; months without any
             // are absent rather than zero.
             string strSql = @"Select A.StatMonth,Sum(B.Quantity) As Quantity,Sum(B.Amount) As Amount
-                    FROM (Select Cast(DateName(month,OutboundDate) As int) As StatMonth,OutboundListID,OutboundDate,Status,OutboundTypeID 
+                    FROM (Select DatePart(month,OutboundDate) As StatMonth,OutboundListID,OutboundDate,Status,OutboundTypeID 
                     From Inv_OutboundList Where DateName(year,OutboundDate)=@StatYear ) A 
                     Inner Join Inv_OutboundList_Detail B On (A.OutboundListID = B.OutboundListID) 
                     Where A.Status=9 And A.OutboundTypeID =31 {0}

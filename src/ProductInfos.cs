@@ -39,7 +39,7 @@ namespace IxsaZo.Portal.DAC
 
             #region SqlString
 
-            sSQL = "Select * From VendorInfo Where ProductID=@ProductID ";
+            sSQL = "Select * From ProductInfo Where ProductID=@ProductID ";
 
             #endregion
 
@@ -63,7 +63,7 @@ namespace IxsaZo.Portal.DAC
 
             #region SqlString
 
-            sSQL = "Select Top 1 * From ProductInfo  Where BarCode Like '%{0}%'  Order By BarCode Desc ";
+            sSQL = "Select Top 1 * From ProductInfo  Where BarCode Like '{0}%'  Order By BarCode Desc ";
             sSQL = string.Format(sSQL, EscapeSql(Prefix));
             #endregion
 
@@ -168,7 +168,7 @@ namespace IxsaZo.Portal.DAC
                 pi.Py = Pinyin.GetInitials(ProductName, System.Text.Encoding.GetEncoding("GB2312"));
                 
                 ProductInfoAdd(conn, pi);
-                pi.ProductID = GetNewID(conn);
+                pi.ProductID = OleDbHelper.GetIdentity(conn);
             }
             
             return pi;
@@ -768,8 +768,16 @@ namespace IxsaZo.Portal.DAC
                 strSQL = strSQL.Substring(1);
             }
              
-            strSQL = string.Format(@"select {0},Quantity as 数量 From ProductInfo Where ProductID in ({1}) ", strSQL, ProductIDs);
-            DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, System.Data.CommandType.Text, strSQL, null);
+            string[] IDs = ProductIDs.Split(',');
+            OleDbParameter[] paras = new OleDbParameter[IDs.Length];
+            for (int i = 0; i < IDs.Length; i++)
+            {
+                paras[i] = new OleDbParameter("@ProductID" + i, OleDbType.Integer);
+                paras[i].Value = SafeConvert.ToInt32(IDs[i]);
+                IDs[i] = paras[i].ParameterName;
+            }
+            strSQL = string.Format(@"select {0},Quantity as 数量 From ProductInfo Where ProductID in ({1}) ", strSQL, string.Join(",", IDs));
+            DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, System.Data.CommandType.Text, strSQL, paras);
             ds.DataSetName = "商品";
             DataTable dt = ds.Tables[0];
             dt.TableName = "详情";
@@ -842,11 +850,11 @@ namespace IxsaZo.Portal.DAC
 	                            ORDER BY T1.ROWNUMBER ";
 
             ProductInfoList pil = new ProductInfoList();
-            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_NO", OleDbType.Integer),
-                                                                   new OleDbParameter("@PAGE_SIZE", OleDbType.Integer)};
+            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
+                                                                   new OleDbParameter("@PAGE_NO", OleDbType.Integer)};
 
-            parameters[0].Value = pageNo;
-            parameters[1].Value = pageSize;
+            parameters[0].Value = pageSize;
+            parameters[1].Value = pageNo;
 
             using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, 
                                                                     CommandType.Text, sSQL, parameters))
@@ -901,7 +909,7 @@ namespace IxsaZo.Portal.DAC
             #region SqlString
 
             sSQL = "Update ProductInfo Set {0}=@FieldValue Where ProductID = @ProductID;";
-            sSQL = string.Format(sSQL, FieldName);
+            sSQL = string.Format(sSQL, QuoteSortField(FieldName));
             #endregion
 
             OleDbParameter[] parameters = new OleDbParameter[] {new OleDbParameter("@FieldValue", OleDbType.VarChar),
@@ -990,13 +998,13 @@ namespace IxsaZo.Portal.DAC
 	                            ORDER BY T1.ROWNUMBER ";
 
             ProductInfoList pil = new ProductInfoList();
-            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_NO", OleDbType.Integer),
+            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@SortID", OleDbType.Integer),
                                                                    new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
-                                                                   new OleDbParameter("@SortID", OleDbType.Integer)};
+                                                                   new OleDbParameter("@PAGE_NO", OleDbType.Integer)};
 
-            parameters[0].Value = pageNo;
+            parameters[0].Value = SortID;
             parameters[1].Value = pageSize;
-            parameters[2].Value = SortID;
+            parameters[2].Value = pageNo;
 
             using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING,
                                                                     CommandType.Text, sSQL, parameters))
@@ -1007,7 +1015,7 @@ namespace IxsaZo.Portal.DAC
                 }
             }
 
-            sSQL = string.Format("Select Count(*) As iCount from ProductInfo Where State=1 And (SortID= {0} or {0}=0)", SortID);
+            sSQL = string.Format("Select Count(*) As iCount from ProductInfo Where State=1 And CanSell=1 And (SortID= {0} or {0}=0)", SortID);
 
             rowCount = 0;
             using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, sSQL, null))
@@ -1034,17 +1042,17 @@ namespace IxsaZo.Portal.DAC
                     ORDER BY T1.ROWNUMBER  ";
 
             ProductInfoList pil = new ProductInfoList();
-            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_NO", OleDbType.Integer),
-                                                                   new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
-                                                                   new OleDbParameter("@CategoryID", OleDbType.Integer),
+            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@Longitude", OleDbType.Decimal),
                                                                    new OleDbParameter("@Latitude", OleDbType.Decimal),
-                                                                   new OleDbParameter("@Longitude", OleDbType.Decimal)};
+                                                                   new OleDbParameter("@CategoryID", OleDbType.Integer),
+                                                                   new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
+                                                                   new OleDbParameter("@PAGE_NO", OleDbType.Integer)};
 
-            parameters[0].Value = pageNo;
-            parameters[1].Value = pageSize;
+            parameters[0].Value = Longitude;
+            parameters[1].Value = Latitude;
             parameters[2].Value = CategoryID;
-            parameters[3].Value = Latitude;
-            parameters[4].Value = Longitude;
+            parameters[3].Value = pageSize;
+            parameters[4].Value = pageNo;
 
             using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING,
                                                                     CommandType.Text, sSQL, parameters))
@@ -1080,11 +1088,11 @@ namespace IxsaZo.Portal.DAC
 	                            ORDER BY T1.ROWNUMBER ";
 
             ProductInfoList pil = new ProductInfoList();
-            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_NO", OleDbType.Integer),
-                                                                   new OleDbParameter("@PAGE_SIZE", OleDbType.Integer)};
+            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
+                                                                   new OleDbParameter("@PAGE_NO", OleDbType.Integer)};
 
-            parameters[0].Value = pageNo;
-            parameters[1].Value = pageSize;
+            parameters[0].Value = pageSize;
+            parameters[1].Value = pageNo;
 
             using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING,
                                                                     CommandType.Text, sSQL, parameters))
@@ -1121,11 +1129,11 @@ namespace IxsaZo.Portal.DAC
 	                             ";
 
             ProductInfoList pil = new ProductInfoList();
-            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_NO", OleDbType.Integer),
-                                                                   new OleDbParameter("@PAGE_SIZE", OleDbType.Integer)};
+            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
+                                                                   new OleDbParameter("@PAGE_NO", OleDbType.Integer)};
 
-            parameters[0].Value = pageNo;
-            parameters[1].Value = pageSize;
+            parameters[0].Value = pageSize;
+            parameters[1].Value = pageNo;
 
             using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING,
                                                                     CommandType.Text, sSQL, parameters))
@@ -1162,11 +1170,11 @@ namespace IxsaZo.Portal.DAC
 	                             ";
 
             ProductInfoList pil = new ProductInfoList();
-            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_NO", OleDbType.Integer),
-                                                                   new OleDbParameter("@PAGE_SIZE", OleDbType.Integer)};
+            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
+                                                                   new OleDbParameter("@PAGE_NO", OleDbType.Integer)};
 
-            parameters[0].Value = pageNo;
-            parameters[1].Value = pageSize;
+            parameters[0].Value = pageSize;
+            parameters[1].Value = pageNo;
 
             using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING,
                                                                     CommandType.Text, sSQL, parameters))
@@ -1205,11 +1213,11 @@ namespace IxsaZo.Portal.DAC
 
             string strFilter = string.Format(" And ProductName like '%{0}%' ", EscapeSql(Key));
             sSQL = string.Format(sSQL, QuoteSortField(SortField), NormalizeSortDirect(SortDirect), strFilter);
-            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_NO", OleDbType.Integer),
-                                                                   new OleDbParameter("@PAGE_SIZE", OleDbType.Integer)};
+            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
+                                                                   new OleDbParameter("@PAGE_NO", OleDbType.Integer)};
 
-            parameters[0].Value = pageNo;
-            parameters[1].Value = pageSize;
+            parameters[0].Value = pageSize;
+            parameters[1].Value = pageNo;
 
             DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING,
                                                                     CommandType.Text, sSQL, parameters);
@@ -1245,11 +1253,11 @@ namespace IxsaZo.Portal.DAC
 
             string strFilter = string.Format(" And ProductName like '%{0}%' ", EscapeSql(Key));
             sSQL = string.Format(sSQL, QuoteSortField(SortField), NormalizeSortDirect(SortDirect), strFilter);
-            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_NO", OleDbType.Integer),
-                                                                   new OleDbParameter("@PAGE_SIZE", OleDbType.Integer)};
+            OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
+                                                                   new OleDbParameter("@PAGE_NO", OleDbType.Integer)};
 
-            parameters[0].Value = pageNo;
-            parameters[1].Value = pageSize;
+            parameters[0].Value = pageSize;
+            parameters[1].Value = pageNo;
 
             DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING,
                                                                     CommandType.Text, sSQL, parameters);
@@ -1288,11 +1296,11 @@ namespace IxsaZo.Portal.DAC
             string strFilter = StrFilter;
             sSQL = string.Format(sSQL, QuoteSortField(SortField), NormalizeSortDirect(SortDirect), strFilter);
             OleDbParameter[] parameters = new OleDbParameter[] { new OleDbParameter("@StoreID", OleDbType.Integer), 
-                                                                   new OleDbParameter("@PAGE_NO", OleDbType.Integer),
-                                                                   new OleDbParameter("@PAGE_SIZE", OleDbType.Integer)};
+                                                                   new OleDbParameter("@PAGE_SIZE", OleDbType.Integer),
+                                                                   new OleDbParameter("@PAGE_NO", OleDbType.Integer)};
             parameters[0].Value = StoreID;
-            parameters[1].Value = pageNo;
-            parameters[2].Value = pageSize;
+            parameters[1].Value = pageSize;
+            parameters[2].Value = pageNo;
 
             DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING,
                                                                     CommandType.Text, sSQL, parameters);

@@ -156,8 +156,12 @@ namespace IxsaZo.Portal.DAC
             ps[2].Value = OrderNo;
             ps[3].Value = MemberID;
             ps[4].Value = Remark;
-            OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql, ps);
-            iRet = int.Parse(ps[0].Value.ToString());
+            // Returns the new row's SortID, read on the connection that inserted it.
+            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
+            {
+                OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, sql, ps);
+                iRet = OleDbHelper.GetIdentity(conn);
+            }
             return iRet;
         }
 

@@ -226,9 +226,9 @@ namespace IxsaZo.Portal.DAC
             }
 
             int ret = OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, sql, p);
-            // The affected-row count is replaced by the highest VendorID read after the insert.
-            // That value is what callers receive as the new vendor's ID.
-            ret = GetNewID();
+            // The affected-row count is replaced by the new vendor's ID, read on the same
+            // connection as the insert.
+            ret = OleDbHelper.GetIdentity(conn);
             return ret;
         }
 

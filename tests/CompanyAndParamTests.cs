@@ -57,6 +57,8 @@ namespace IxsaZo.Portal.DAC.Tests
         {
             Assert.Equal("壹仟贰佰叁拾肆元伍角", InvOutboundListDetails.NumGetStr(1234.5));
             Assert.Equal("壹仟零伍元整", InvOutboundListDetails.NumGetStr(1005));
+            Assert.Equal("壹仟壹佰元整", InvOutboundListDetails.NumGetStr(1100));
+            Assert.Equal("叁元整", InvOutboundListDetails.NumGetStr(2.999));
             Assert.Equal("壹拾贰元零角伍分", InvOutboundListDetails.NumGetStr(12.05));
         }
     }

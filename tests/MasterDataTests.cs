@@ -1,8 +1,10 @@
 using System;
 using System.Data;
+using System.Data.OleDb;
 using System.Linq;
 using System.Text.Json;
 using IxsaZo.Portal.BizEntities;
+using IxsaZo.Portal.Facilities;
 using Xunit;
 
 namespace IxsaZo.Portal.DAC.Tests
@@ -23,8 +25,11 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal("C01", CustomerInfos.CustomerInfoGetByCustomerID(bj.CustomerID).CustomerCode);
 
             Assert.Equal(bj.CustomerID, CustomerInfos.CustomerInfoGetCustomerID(3, "北京客户", "", "", "", "", "", 0));
-            CustomerInfos.CustomerInfoGetCustomerID(3, "上海电机", "李四", "138", "上海", "", "", 0);
+            int shID = CustomerInfos.CustomerInfoGetCustomerID(3, "上海电机", "李四", "138", "上海", "月结30天", "CNY", 0.13m);
             CustomerInfoObject sh = CustomerInfos.CustomerInfoGetByCustomerName("上海电机");
+            Assert.Equal(sh.CustomerID, shID);
+            DataRow terms = ExecuteQuery("Select TermOfReceive,Currency,TaxRate From CustomerInfo Where CustomerID=" + shID).Rows[0];
+            Assert.Equal(new object[] { "月结30天", "CNY", 0.13m }, terms.ItemArray);
             Assert.Equal("SHDJ", sh.PY);
             Assert.Equal("李四", sh.ContactMan);
             Assert.Equal("138", sh.ContactPhone);
@@ -78,6 +83,17 @@ namespace IxsaZo.Portal.DAC.Tests
             added.VendorName = "Acme";
             int addedID = VendorInfos.VendorInfoAdd(added);
             Assert.Equal("ACME", VendorInfos.VendorInfoGeByVendorID(addedID).Py);
+            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
+            {
+                conn.Open();
+                OleDbTransaction tran = conn.BeginTransaction();
+                VendorInfoObject inTran = new VendorInfoObject();
+                inTran.VendorName = "事务厂";
+                int inTranID = VendorInfos.VendorInfoAdd(conn, inTran);
+                tran.Commit();
+                Assert.Equal(inTranID, VendorInfos.VendorInfoGetVendorIDByVendorName("事务厂"));
+                VendorInfos.VendorInfoDelete(inTranID);
+            }
 
             DataTable import = new DataTable();
             import.Columns.Add("VendorName");
@@ -114,9 +130,9 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(category, EquipCategorys.EquipCategoryGeCategoryIDByCategoryName("量具"));
             Assert.Equal("导入分类", EquipCategorys.EquipCategoryGetByCategoryID(category).Remark);
 
-            InvGoodsUnits.InvGoodsUnitGetByUnitIDByUnitName("箱");
+            int box = InvGoodsUnits.InvGoodsUnitGetByUnitIDByUnitName("箱");
             DataTable units = InvGoodsUnits.InvGoodsUnitGetList();
-            int box = units.Rows.Cast<DataRow>().Where(r => (string)r["GoodsUnitName"] == "箱").Select(r => (int)r["GoodsUnitID"]).Single();
+            Assert.Equal("箱", InvGoodsUnits.InvGoodsUnitGetByGoodsUnitID(box).GoodsUnitName);
             Assert.Equal(box, InvGoodsUnits.InvGoodsUnitGetByUnitIDByUnitName("箱"));
             Assert.Equal(units.Rows.Count, InvGoodsUnits.InvGoodsUnitGetList().Rows.Count);
         }
@@ -125,10 +141,9 @@ namespace IxsaZo.Portal.DAC.Tests
         public void J04_GoodsUnits()
         {
             InvGoodsUnits.InvGoodsUnitInsert("个", "");
-            InvGoodsUnits.InvGoodsUnitInsert("台", "机器");
+            int tai = InvGoodsUnits.InvGoodsUnitInsert("台", "机器");
             InvGoodsUnits.InvGoodsUnitInsert("套", "");
             DataTable all = InvGoodsUnits.InvGoodsUnitGetList();
-            int tai = all.Rows.Cast<DataRow>().Where(r => (string)r["GoodsUnitName"] == "台").Select(r => (int)r["GoodsUnitID"]).Single();
             Assert.Equal("机器", InvGoodsUnits.InvGoodsUnitGetByGoodsUnitID(tai).Remark);
 
             InvGoodsUnits.InvGoodsUnitUpdate(tai, "台套", "改");
@@ -154,6 +169,7 @@ namespace IxsaZo.Portal.DAC.Tests
         {
             int root = ProductSorts.GetDefaultSortID();
             ProductSortObject created = Assert.Single(ProductSorts.ProductSortGetByParentID(0));
+            Assert.Equal(created.SortID, root);
             Assert.Equal("默认分类", created.SortName);
             Assert.Equal("系统生成", created.Remark);
             root = ProductSorts.GetDefaultSortID();

@@ -55,6 +55,8 @@ namespace IxsaZo.Portal.DAC.Tests
             int second = AddSlip(5, new DateTime(2024, 4, 2), "李四");
             AddSlip(6, new DateTime(2024, 4, 2), "王五");
             Assert.Equal(first + 1, second);
+            int fromShop = InvOutboundLists.InvOutboundListInsert(9, 3, "华东经销", DateTime.Today, "赵六", "", "", 0, 0, "", 1, "", 0m, "", "", 1, "admin", 7, "", "");
+            Assert.Equal(7, ExecuteQuery("Select SaleSource From Inv_OutboundList Where OutboundListID=" + fromShop).Rows[0][0]);
 
             Assert.Equal(1, InvOutboundLists.InvOutboundListUpdate(first, 3, "华北经销", new DateTime(2024, 4, 3), "张三丰", "138", "北京", 2, 200.5m,
                 "SF9", 1, "顺丰", 15m, "经办", "制单", "SO-2", "改"));
@@ -245,8 +247,8 @@ namespace IxsaZo.Portal.DAC.Tests
 
             int rowCount;
             DataTable detail = InvOutboundLists.InvOutboundListGetSaleDetail(out rowCount, 1, 2, 31, new DateTime(2024, 3, 1), new DateTime(2024, 3, 31), "");
-            Assert.Equal(5, rowCount);
-            Assert.Equal(new object[] { use, c }, Column(detail, "OutboundListID"));
+            Assert.Equal(4, rowCount);
+            Assert.Equal(new object[] { c, b }, Column(detail, "OutboundListID"));
             detail = InvOutboundLists.InvOutboundListGetSaleDetail(out rowCount, 2, 2, 0, DateTime.MinValue, DateTime.MinValue, "水泵");
             Assert.Equal(3, rowCount);
             Assert.Equal(new object[] { b }, Column(detail, "OutboundListID"));

@@ -46,7 +46,7 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(1, ProductInfos.ProductInfoAdd(pio));
             int motor = ProductInfos.GetNewID();
             int pump = AddProduct("水泵", "6901002", 1);
-            int old = AddProduct("旧型号", "7700001", 1);
+            int old = AddProduct("旧型号", "7796901", 1);
 
             ProductInfoObject byCode = ProductInfos.ProductInfoGeByBarCode("6901001");
             Assert.Equal(motor, byCode.ProductID);
@@ -83,6 +83,8 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(new[] { motor }, IDs(ProductInfos.ProductInfoGetListForDealer()));
             int rowCount;
             Assert.Equal(new[] { motor }, IDs(ProductInfos.ProductInfoGetListBySortID(out rowCount, 1, 10, sort)));
+            Assert.Equal(new[] { motor }, IDs(ProductInfos.ProductInfoGetListBySortID(out rowCount, 1, 10, 0)));
+            Assert.Equal(1, rowCount);
             Assert.Equal(new[] { pump }, IDs(ProductInfos.ProductInfoGetListByAddDate(out rowCount, 2, 1, 0)));
             Assert.Equal(new[] { pump }, IDs(ProductInfos.ProductInfoGetListByAddDate(out rowCount, 2, 1)));
             Assert.Equal(3, rowCount);
@@ -101,7 +103,7 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(new[] { pump }, IDs(ProductInfos.ProductInfoGetListForSaled("")));
             Assert.Empty(ProductInfos.ProductInfoGetListForSaled("电机").Rows);
 
-            DataTable page = ProductInfos.ProductInfoGetList(out rowCount, 1, 10, "6901");
+            DataTable page = ProductInfos.ProductInfoGetList(out rowCount, 1, 10, "69010");
             Assert.Equal(new[] { pump }, IDs(page));
             Assert.Equal(1, rowCount);
 
@@ -123,10 +125,9 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(1, rowCount);
 
             Assert.Equal(1, ProductInfos.ProductInfoDelete(old));
-            Assert.Null(ProductInfos.ProductInfoGeByBarCode("7700001"));
+            Assert.Null(ProductInfos.ProductInfoGeByBarCode("7796901"));
 
-            ExecuteSql("Insert Into VendorInfo (VendorName,ProductID,ProductName) Values ('厂家'," + pump + ",'水泵')");
-            Assert.Equal("水泵", ProductInfos.ProductInfoGeByProductID(pump).ProductName);
+            Assert.Equal("6901002", ProductInfos.ProductInfoGeByProductID(pump).BarCode);
         }
 
         [Fact]

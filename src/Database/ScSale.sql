@@ -36,6 +36,9 @@ CREATE TABLE CustomerInfo (
     QQ TEXT,
     AccountBank TEXT,
     AccountNo TEXT,
+    TermOfReceive TEXT,
+    Currency TEXT,
+    TaxRate NUMERIC,
     PY TEXT,
     Remark TEXT,
     VendorName TEXT,
@@ -514,6 +517,7 @@ CREATE TABLE Inv_OutboundList (
     MakeBillMan TEXT,
     UserID INT,
     UserName TEXT,
+    SaleSource INT,
     OrderSN TEXT,
     Remark TEXT
 );

@@ -39,6 +39,18 @@ namespace IxsaZo.Portal.Facilities
             return DbCalls.ExecuteNonQuery(conn, cmdType, cmdText, cmdParms);
         }
 
+        /// <summary>The ID of the row that this connection inserted last (Jet's @@IDENTITY).</summary>
+        public static int GetIdentity(OleDbConnection conn)
+        {
+            int id = 0;
+            using (OleDbDataReader dr = ExecuteReader(conn, CommandType.Text, "Select @@IDENTITY As ID", null))
+            {
+                if (dr.Read())
+                    new FieldLoader(dr).LoadInt32("ID", ref id);
+            }
+            return id;
+        }
+
         public static DataSet ExecuteDataset(string connString, CommandType cmdType, string cmdText, params OleDbParameter[] cmdParms)
         {
             using (OleDbConnection conn = new OleDbConnection(connString))

@@ -47,6 +47,7 @@ namespace DataProviders
             sql = ReplaceInCode(sql, @"\bIsNull\s*\(", m => "ifnull(");
             sql = ReplaceInCode(sql, @"\bIDENT_CURRENT\s*\(\s*'([^']*)'\s*\)",
                 m => "ifnull((SELECT seq FROM sqlite_sequence WHERE name = '" + m.Groups[1].Value + "' COLLATE NOCASE), 1)");
+            sql = ReplaceInCode(sql, @"@@IDENTITY\b|\bSCOPE_IDENTITY\s*\(\s*\)", m => "last_insert_rowid()");
             sql = ReplaceInCode(sql, @"\b(DateAdd|DateName|DatePart|DateDiff)\s*\(\s*(\w+)\s*,", m => m.Groups[1].Value + "('" + m.Groups[2].Value + "',");
             return RewriteTop(sql);
         }
@@ -124,7 +125,9 @@ namespace DataProviders
                 }
                 return d.ToString(DateFormat);
             }, true);
-            conn.CreateFunction("DateName", (string part, object date) => DatePart(part, date), true);
+            conn.CreateFunction("DateName", (string part, object date) => part.ToLowerInvariant().StartsWith("m") && ToDate(date) != DateTime.MinValue
+                ? ToDate(date).ToString("MMMM", CultureInfo.InvariantCulture) : DatePart(part, date), true);
+            conn.CreateFunction("DatePart", (string part, object date) => DatePart(part, date), true);
             conn.CreateFunction("Year", (object date) => DatePart("year", date), true);
             conn.CreateFunction("Month", (object date) => DatePart("month", date), true);
             conn.CreateFunction("Day", (object date) => DatePart("day", date), true);
