@@ -71,39 +71,39 @@ namespace IxsaZo.Portal.DAC
         {
             int ret = 0;
             string sql = @"INSERT INTO FieldCustom(GroupID,FieldID,FieldName,FieldTitle,FieldCustomTitle,ValueOption)
-                              VALUES(@GroupID,@FieldID,@FieldName,@FieldTitle,@FieldCustomTitle,@ValueOption);SELECT @ID = IDENT_CURRENT('FieldCustom');";
+                              VALUES(@GroupID,@FieldID,@FieldName,@FieldTitle,@FieldCustomTitle,@ValueOption);SELECT @ID = SCOPE_IDENTITY();";
             OleDbParameter[] p = new OleDbParameter[] 
             { 
-                new OleDbParameter("@ID",           SqlDbType.Int),
                 new OleDbParameter("@GroupID",      SqlDbType.Int),
                 new OleDbParameter("@FieldID",      SqlDbType.Int),
                 new OleDbParameter("@FieldName",    SqlDbType.NVarChar),
                 new OleDbParameter("@FieldTitle",   SqlDbType.NVarChar),
                 new OleDbParameter("@FieldCustomTitle",SqlDbType.NVarChar),
                 new OleDbParameter("@ValueOption",    SqlDbType.NVarChar),
+                new OleDbParameter("@ID",           SqlDbType.Int),
             };
-            p[0].Value = 0;
+            p[6].Value = 0;
             // InputOutput lets the value assigned by the trailing SELECT in the batch be read back
-            // from p[0] after execution.
-            p[0].Direction = ParameterDirection.InputOutput;
-            p[1].Value = GroupID;
-            p[2].Value = FieldID;
-            p[3].Value = FieldName;
-            p[4].Value = FieldTitle;
-            p[5].Value = FieldCustomTitle;
-            p[6].Value = ValueOption;
+            // from p[6] after execution.
+            p[6].Direction = ParameterDirection.InputOutput;
+            p[0].Value = GroupID;
+            p[1].Value = FieldID;
+            p[2].Value = FieldName;
+            p[3].Value = FieldTitle;
+            p[4].Value = FieldCustomTitle;
+            p[5].Value = ValueOption;
 
             OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql, p);
             // If the output comes back as DBNull, its text is empty and int.Parse throws a
             // FormatException.
-            ret = int.Parse(p[0].Value.ToString());
+            ret = int.Parse(p[6].Value.ToString());
             FieldCustomUpdateOrderNum();
             return ret;
         }
 
         /// <summary>
         /// Copies every row of FieldCustomDefault into the given group. FieldCustomTitle starts out
-        /// equal to FieldTitle.
+        /// equal to FieldTitle. Returns the number of rows copied.
         /// </summary>
         static public int FieldCustomInsert(int GroupID)
         {
@@ -112,8 +112,7 @@ namespace IxsaZo.Portal.DAC
                               Select @GroupID,FieldID,FieldName,FieldType,IsVisible,FieldTitle,FieldTitle from FieldCustomDefault;";
             OleDbParameter[] p = new OleDbParameter[] { new OleDbParameter("@GroupID", SqlDbType.Int) };
             p[0].Value = GroupID;
-            OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql, p);
-            ret = int.Parse(p[0].Value.ToString());
+            ret = OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql, p);
             FieldCustomUpdateOrderNum();
             return ret;
         }
@@ -140,7 +139,7 @@ namespace IxsaZo.Portal.DAC
             p[4].Value = OrderNum;
             p[5].Value = Remark;
             p[6].Value = CustomID;
-            OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql, p);
+            ret = OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql, p);
             return ret;
         }
 
@@ -171,7 +170,7 @@ namespace IxsaZo.Portal.DAC
             string sql = @"Delete From FieldCustom Where CustomID = @CustomID ;";
             OleDbParameter[] p = new OleDbParameter[] { new OleDbParameter("@CustomID", SqlDbType.Int) };
             p[0].Value = CustomID;
-            OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql, p);
+            ret = OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql, p);
             return ret;
         }
 

@@ -145,7 +145,7 @@ namespace IxsaZo.Portal.DAC
             // Two inserts in the same second get the same name.
             ps[4].Value = string.Format("未命名{0}",DateTime.Now.ToString("yyyyMMddHHmmss"));
             ps[5].Value = ReportContent;
-            OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql, ps);
+            iRet = OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql, ps);
             return iRet;
         }
 
@@ -194,11 +194,11 @@ namespace IxsaZo.Portal.DAC
                                 WHERE T1.ROWNUMBER BETWEEN (@PAGE_SIZE * (@PAGE_NO -1) + 1 ) AND ( @PAGE_SIZE * @PAGE_NO )
 	                            ORDER BY T1.ROWNUMBER ";
             ReportListList myList = new ReportListList();
-            OleDbParameter[] ps = {new OleDbParameter("@PAGE_NO",OleDbType.Integer),
-                                    new OleDbParameter("@PAGE_SIZE",OleDbType.Integer)
+            OleDbParameter[] ps = {new OleDbParameter("@PAGE_SIZE",OleDbType.Integer),
+                                    new OleDbParameter("@PAGE_NO",OleDbType.Integer)
                                 };
-            ps[0].Value = pageNo;
-            ps[1].Value = pageSize;
+            ps[0].Value = pageSize;
+            ps[1].Value = pageNo;
             using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, sql,ps))
             {
                 while (dr.Read())
@@ -257,32 +257,32 @@ namespace IxsaZo.Portal.DAC
             string json = "";
             // The slots {0} {1} {2} take a column name, a direction and a filter, which parameters
             // cannot carry. They are filled by string.Format only after the checks below.
-            string sql = @" SELECT * From (SELECT DeptCode,DeptName,Remark,ReportID,ROW_NUMBER() OVER(ORDER BY {0} {1} ) AS ROWNUMBER 
+            string sql = @" SELECT * From (SELECT ReportName,Remark,ReportID,ROW_NUMBER() OVER(ORDER BY {0} {1} ) AS ROWNUMBER 
                                 FROM ReportList Where 2>1 {2} ) T1 
                                 WHERE T1.ROWNUMBER BETWEEN (@PAGE_SIZE * (@PAGE_NO -1) + 1 ) AND ( @PAGE_SIZE * @PAGE_NO )
 	                            ORDER BY T1.ROWNUMBER ";
             // Key is placed inside a quoted LIKE literal, so single quotes are doubled, while %
             // and _ in Key still act as wildcards. A null Key becomes empty, and the filter then
-            // matches every non-null DeptName.
+            // matches every non-null ReportName.
             string safeKey = (Key ?? "").Replace("'", "''");
-            // Only these four columns may reach ORDER BY. Any other value, null included, falls
+            // Only these three columns may reach ORDER BY. Any other value, null included, falls
             // back to ReportID.
-            if (SortField != "DeptCode" && SortField != "DeptName" && SortField != "Remark" && SortField != "ReportID")
+            if (SortField != "ReportName" && SortField != "Remark" && SortField != "ReportID")
                 SortField = "ReportID";
             // Any value other than DESC, in any letter case, becomes ASC.
             SortDirect = string.Equals(SortDirect, "DESC", StringComparison.OrdinalIgnoreCase) ? "DESC" : "ASC";
-            string sqlWhere = string.Format(@" And DeptName like '%{0}%' ", safeKey);
+            string sqlWhere = string.Format(@" And ReportName like '%{0}%' ", safeKey);
             sql = string.Format(sql, SortField,SortDirect,sqlWhere);
-            OleDbParameter[] ps = {new OleDbParameter("@PAGE_NO",OleDbType.Integer),
-                                    new OleDbParameter("@PAGE_SIZE",OleDbType.Integer)
+            OleDbParameter[] ps = {new OleDbParameter("@PAGE_SIZE",OleDbType.Integer),
+                                    new OleDbParameter("@PAGE_NO",OleDbType.Integer)
                                 };
-            ps[0].Value = pageNo;
-            ps[1].Value = pageSize;
+            ps[0].Value = pageSize;
+            ps[1].Value = pageNo;
             DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, sql, ps);
 
-            // Uses the same DeptName filter as the page query, so rowCount is the filtered total
+            // Uses the same ReportName filter as the page query, so rowCount is the filtered total
             // rather than the table size.
-            sql = "Select Count(*) As iCount from ReportList Where DeptName like '%{0}%' ";
+            sql = "Select Count(*) As iCount from ReportList Where ReportName like '%{0}%' ";
             sql = string.Format(sql, safeKey);
             rowCount = 0;
             using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, sql))
@@ -295,7 +295,7 @@ namespace IxsaZo.Portal.DAC
                 }
             }
 
-            int pageCount = (int)(rowCount / pageSize) + 1;
+            int pageCount = (rowCount + pageSize - 1) / pageSize;
             json = DBCommon.GetJson(ds.Tables[0], "ReportID", pageNo, pageCount, rowCount);
             return json;
 

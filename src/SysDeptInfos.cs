@@ -115,7 +115,7 @@ namespace IxsaZo.Portal.DAC
             return num;
         }
         /// <summary>
-        /// Uses its own connection, disposed after the insert. Returns the ID given by GetNewID.
+        /// Uses its own connection, disposed after the insert. Returns the new DeptID.
         /// </summary>
         public static int SysDeptInfoInsert(string DeptName, string DeptCode, int ParentDeptID, string Remark)
         {
@@ -146,9 +146,8 @@ namespace IxsaZo.Portal.DAC
             commandParameters[2].Value = ParentDeptID;
             commandParameters[3].Value = Remark;
             num = OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, sql, commandParameters);
-            // The rows-affected count is replaced by the highest DeptID in the table, which is
-            // read through a separate connection.
-            num = GetNewID(); ;
+            // The rows-affected count is replaced by the new DeptID, read on the same connection.
+            num = OleDbHelper.GetIdentity(conn);
             return num;
         }
 
@@ -183,11 +182,11 @@ namespace IxsaZo.Portal.DAC
             string sql = "SELECT  T1.* From (Select *,ROW_NUMBER() OVER(ORDER BY DeptID  ) AS ROWNUMBER\r\n\t\t\t\t                FROM SysDeptInfo A Where 2>1 ) T1 \r\n                                WHERE T1.ROWNUMBER BETWEEN (@PAGE_SIZE * (@PAGE_NO -1) + 1 ) AND ( @PAGE_SIZE * @PAGE_NO )\r\n\t                            ORDER BY T1.ROWNUMBER ";
             SysDeptInfoList list = new SysDeptInfoList();
             OleDbParameter[] commandParameters = new OleDbParameter[] { 
-                new OleDbParameter("@PAGE_NO", SqlDbType.Int), 
-                new OleDbParameter("@PAGE_SIZE", SqlDbType.Int)
+                new OleDbParameter("@PAGE_SIZE", SqlDbType.Int), 
+                new OleDbParameter("@PAGE_NO", SqlDbType.Int)
              };
-            commandParameters[0].Value = pageNo;
-            commandParameters[1].Value = pageSize;
+            commandParameters[0].Value = pageSize;
+            commandParameters[1].Value = pageNo;
             using (OleDbDataReader reader = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, sql, commandParameters))
             {
                 while (reader.Read())
@@ -229,11 +228,11 @@ namespace IxsaZo.Portal.DAC
             DataSql = string.Format(DataSql, safeSortField, safeSortDirect, WhereStr);
 
             OleDbParameter[] commandParameters = new OleDbParameter[] { 
-                new OleDbParameter("@PAGE_NO", SqlDbType.Int), 
-                new OleDbParameter("@PAGE_SIZE", SqlDbType.Int)
+                new OleDbParameter("@PAGE_SIZE", SqlDbType.Int), 
+                new OleDbParameter("@PAGE_NO", SqlDbType.Int)
              };
-            commandParameters[0].Value = pageNo;
-            commandParameters[1].Value = pageSize;
+            commandParameters[0].Value = pageSize;
+            commandParameters[1].Value = pageNo;
             DataSet dt = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, DataSql, commandParameters);
 
             // Uses the same name filter as the page query, so rowCount counts the filtered rows
@@ -249,9 +248,9 @@ namespace IxsaZo.Portal.DAC
                     loader.LoadInt32("iCount", ref rowCount);
                 }
             }
-            // Integer division plus one. For example, 25 rows at 10 per page gives 3. A pageSize
+            // Rounds up. For example, 25 rows at 10 per page give 3 and 20 rows give 2. A pageSize
             // of zero throws DivideByZeroException.
-            int pc = (int)(rowCount / pageSize) + 1;
+            int pc = (rowCount + pageSize - 1) / pageSize;
             json = DBCommon.GetJson(dt.Tables[0], "DeptID", pageNo, pc, rowCount);
             return json;
         }

@@ -86,7 +86,7 @@ namespace IxsaZo.Portal.DAC
         public static DataTable SysRightGetListForClient()
         {
             // Only rights with Pos = 2 are returned; rights at other positions are left out.
-            string sql = "Select * from SysRight Where Pos=2 ";
+            string sql = "Select * from SysRight Where Pos=2 And IsNull(State,1)<>0 ";
             DataSet ds = SqlHelper.ExecuteDataset(SqlHelper.CONN_STRING_TBEATERP, CommandType.Text, sql);
             // A single SELECT fills one table, so Tables[0] is the result. With no matching rows,
             // it holds zero rows.
@@ -107,7 +107,7 @@ namespace IxsaZo.Portal.DAC
             // roles.
             string sql = string.Format(@"Select * from SysRight Where RightID in (
                         Select B.RightID From SysUserRole A , SysRoleRight B 
-                        Where A.RoleID=B.RoleID And A.UserID={0})  ",UserID);
+                        Where A.RoleID=B.RoleID And A.UserID={0}) And IsNull(State,1)<>0 ",UserID);
             DataSet ds = SqlHelper.ExecuteDataset(SqlHelper.CONN_STRING_TBEATERP, CommandType.Text, sql);
             DataTable dt = ds.Tables[0];
             return dt;
@@ -119,7 +119,7 @@ namespace IxsaZo.Portal.DAC
         public static SysRightList SysRightGetList()
         {
             // Rights come out grouped by RightLevel, and in RightID order within each level.
-            string sqlString = "Select * from SysRight Order By RightLevel,RightID";
+            string sqlString = "Select * from SysRight Where IsNull(State,1)<>0 Order By RightLevel,RightID";
             SysRightList list = new SysRightList();
             
             using (SqlDataReader dr = SqlHelper.ExecuteReader(SqlHelper.CONN_STRING_TBEATERP, CommandType.Text, sqlString))
@@ -146,7 +146,7 @@ namespace IxsaZo.Portal.DAC
             string sqlString = @"Select A.RightID,A.RightName From SysRight A
                         Inner Join SysRoleRight B On (A.RightID=B.RightID)
                         Inner Join SysUserRole C On (B.RoleID=C.RoleID)
-                        Where A.RightLevel=1 And C.UserID = @UserID ";
+                        Where A.RightLevel=1 And C.UserID = @UserID And IsNull(A.State,1)<>0 ";
             SysRightList list = new SysRightList();
             SqlParameter[] cmdParms;
 
@@ -172,7 +172,7 @@ namespace IxsaZo.Portal.DAC
         public static SysRightList SysRightGetListByParentID(int ParentRightID)
         {
             // Pos is fixed at 1 here. The overload below takes the position as a parameter.
-            string sqlString = @"Select RightID,RightName,url From SysRight Where ParentRightID = @ParentRightID And Pos=1 ";
+            string sqlString = @"Select RightID,RightName,url From SysRight Where ParentRightID = @ParentRightID And Pos=1 And IsNull(State,1)<>0 ";
             SysRightList list = new SysRightList();
             SqlParameter[] cmdParms;
 
@@ -198,7 +198,7 @@ namespace IxsaZo.Portal.DAC
         /// <returns></returns>
         public static SysRightList SysRightGetListByParentID(int ParentRightID, int PosID)
         {
-            string sqlString = @"Select RightID,RightName,url From SysRight Where ParentRightID = @ParentRightID And Pos=@PosID ";
+            string sqlString = @"Select RightID,RightName,url From SysRight Where ParentRightID = @ParentRightID And Pos=@PosID And IsNull(State,1)<>0 ";
             SysRightList list = new SysRightList();
             SqlParameter[] cmdParms;
 
@@ -224,8 +224,8 @@ namespace IxsaZo.Portal.DAC
         /// <returns></returns>
         public static int SysRightDelete(int RightID)
         {
-            // Deleting marks the right with State = 0 and keeps the row. None of the selects in
-            // this class filter on State, so these rights still come back from them.
+            // Deleting marks the right with State = 0 and keeps the row. The lists leave such
+            // rights out, and no user holds them any more; SysRightGeByRightID still reads them.
             string sqlString = "Update SysRight Set State = 0 Where RightID = @RightID;";
             SqlParameter[] cmdParms;
             int val;

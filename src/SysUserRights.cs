@@ -18,12 +18,12 @@ namespace IxsaZo.Portal.DAC
         /// <returns></returns>
 		public static DataTable SysUserRightGetListByUserID(int UserID)
 		{
-            // Every right is listed, not only granted ones; the left join leaves IsSel as the
+            // Every right that is not deleted (State 0) is listed, not only granted ones; the left join leaves IsSel as the
             // RightID when the user holds it and 0 when not. UserID is an int, so only digits
             // enter the SQL text.
             string sql = string.Format(@"Select A.RightID ID ,A.RightName,A.ParentRightID ParentID,A.Url,A.Remark,0 ImageIndex,
                     IsNull(B.RightID,0) IsSel 
-                    from SysRight A Left Join SysUserRight B On (A.RightID=B.RightID And B.UserID = {0}) ", UserID);
+                    from SysRight A Left Join SysUserRight B On (A.RightID=B.RightID And B.UserID = {0}) Where IsNull(A.State,1)<>0 ", UserID);
             DataSet ds = SqlHelper.ExecuteDataset(SqlHelper.CONN_STRING_TBEATERP, CommandType.Text, sql, null);
             DataTable dt = ds.Tables[0];
             return dt;		
@@ -45,7 +45,7 @@ namespace IxsaZo.Portal.DAC
             // A right is held only when a SysUserRight row links this user to a SysRight whose Url
             // equals the given one.
             string sql = @"Select A.RightID ID ,A.RightName,A.ParentRightID ParentID,A.Url,A.Remark                  
-                    from SysRight A inner Join SysUserRight B On (A.RightID=B.RightID And B.UserID = @UserID) Where A.Url=@Url ";
+                    from SysRight A inner Join SysUserRight B On (A.RightID=B.RightID And B.UserID = @UserID) Where A.Url=@Url And IsNull(A.State,1)<>0 ";
             SqlParameter[] cmdParms =
 				{
                      new SqlParameter("@UserID",SqlDbType.Int),

@@ -40,10 +40,10 @@ namespace IxsaZo.Portal.DAC
         public static int UserColumnWidthInsert(int TableID, int UserID, int CustomID, int Width)
         {
             int recordid = 0;
-            // The second statement copies the table's IDENT_CURRENT value into @ID so that the
-            // identity comes back through the parameter.
+            // The second statement copies the identity of this insert into @ID so that it comes
+            // back through the parameter.
             string sql = @"INSERT INTO UserColumnWidth(TableID,UserID,CustomID,Width)
-                              VALUES(@TableID,@UserID,@CustomID,@Width);SELECT @ID = IDENT_CURRENT('UserColumnWidth');";
+                              VALUES(@TableID,@UserID,@CustomID,@Width);SELECT @ID = SCOPE_IDENTITY();";
             SqlParameter[] p = {
                 new SqlParameter("@ID",SqlDbType.Int),
             new SqlParameter("@TableID",SqlDbType.Int),

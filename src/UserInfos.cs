@@ -114,11 +114,11 @@ namespace IxsaZo.Portal.DAC
             sqlText = string.Format(sqlText, swhere);
 
             OleDbParameter[] parameters = new OleDbParameter[] {  
-				 new OleDbParameter("@PAGE_NO",SqlDbType.Int),
-                 new OleDbParameter("@PAGE_SIZE",SqlDbType.Int)
+				 new OleDbParameter("@PAGE_SIZE",SqlDbType.Int),
+                 new OleDbParameter("@PAGE_NO",SqlDbType.Int)
             };
-            parameters[0].Value = pageNo;
-            parameters[1].Value = pageSize;
+            parameters[0].Value = pageSize;
+            parameters[1].Value = pageNo;
 
 
             DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, sqlText, parameters);
@@ -151,32 +151,32 @@ namespace IxsaZo.Portal.DAC
         public static int UserInfoAdd(int MemberID, string MemberName, string MobilePhone)
         {
             int ExcuteResult = 0;
-            // Both inserts and the identity read go to the server as one batch. IDENT_CURRENT
-            // gives the last identity value generated for UserInfo in any session. EndDate is set
-            // to one year after StartDate.
+            // Both inserts and the identity read go to the server as one batch. SCOPE_IDENTITY
+            // gives the identity of this batch's UserInfo insert. EndDate is set to one year after
+            // StartDate.
             string SqlText = @"Insert Into MemberInfo (MemberID,MemberName,StartDate,EndDate)
 		                            Values(@MemberID,@MemberName,GetDate(),DateAdd(year,1,GetDate()));
 	                            Insert Into UserInfo (MemberID,UserName,LoginName,PassWord2)
 		                            Values(@MemberID,'系统管理员','admin','<ADMIN_PASSWORD_HASH>');
-                                SELECT @ID = IDENT_CURRENT('UserInfo');";
+                                SELECT @ID = SCOPE_IDENTITY();";
             OleDbParameter[] parameters = new OleDbParameter[] {   
-				new OleDbParameter("@ID",SqlDbType.Int),
 				new OleDbParameter("@MemberID",SqlDbType.Int),
 				new OleDbParameter("@MemberName",SqlDbType.NVarChar),
+				new OleDbParameter("@ID",SqlDbType.Int),
 				new OleDbParameter("@MobilePhone",SqlDbType.NVarChar)
 			};
-            parameters[0].Value = 0;
+            parameters[2].Value = 0;
             // InputOutput lets the batch write the identity back into @ID, which is read after
             // ExecuteNonQuery.
-            parameters[0].Direction = ParameterDirection.InputOutput;
+            parameters[2].Direction = ParameterDirection.InputOutput;
 
-            parameters[1].Value = MemberID;
-            parameters[2].Value = MemberName;
+            parameters[0].Value = MemberID;
+            parameters[1].Value = MemberName;
             parameters[3].Value = MobilePhone;
 
             OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
 
-            ExcuteResult = int.Parse(parameters[0].Value.ToString());
+            ExcuteResult = int.Parse(parameters[2].Value.ToString());
             return ExcuteResult;
         }
 
@@ -184,30 +184,30 @@ namespace IxsaZo.Portal.DAC
         {
             int ExcuteResult = 0;
             string SqlText = @"INSERT INTO UserInfo(LoginName,PassWord,PassWord2,UserName,LimitRowCount,Remark)
-                              VALUES(@LoginName,@PassWord,@PassWord2,@UserName,@LimitRowCount,@Remark);SELECT @ID = IDENT_CURRENT('UserInfo');";
+                              VALUES(@LoginName,@PassWord,@PassWord2,@UserName,@LimitRowCount,@Remark);SELECT @ID = SCOPE_IDENTITY();";
             OleDbParameter[] parameters = new OleDbParameter[] {   
-				new OleDbParameter("@ID",SqlDbType.Int),
 				new OleDbParameter("@LoginName",SqlDbType.NVarChar),
 				new OleDbParameter("@PassWord",SqlDbType.NVarChar),
 				new OleDbParameter("@PassWord2",SqlDbType.NVarChar),
 				new OleDbParameter("@UserName",SqlDbType.NVarChar),
 				new OleDbParameter("@LimitRowCount",SqlDbType.Int),
-				new OleDbParameter("@Remark",SqlDbType.NVarChar)
+				new OleDbParameter("@Remark",SqlDbType.NVarChar),
+				new OleDbParameter("@ID",SqlDbType.Int)
 			};
-            parameters[0].Value = 0;
-            parameters[0].Direction = ParameterDirection.InputOutput;
-            parameters[1].Value = LoginName;
-            parameters[2].Value = PassWord;
-            parameters[3].Value = PassWord2;
-            parameters[4].Value = UserName;
-            parameters[5].Value = LimitRowCount;
-            parameters[6].Value = Remark;
+            parameters[6].Value = 0;
+            parameters[6].Direction = ParameterDirection.InputOutput;
+            parameters[0].Value = LoginName;
+            parameters[1].Value = PassWord;
+            parameters[2].Value = PassWord2;
+            parameters[3].Value = UserName;
+            parameters[4].Value = LimitRowCount;
+            parameters[5].Value = Remark;
 
             OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
 
             // A DBNull output turns into an empty string here, and int.Parse then throws
             // FormatException.
-            ExcuteResult = int.Parse(parameters[0].Value.ToString());
+            ExcuteResult = int.Parse(parameters[6].Value.ToString());
             return ExcuteResult;
         }
         public static int UserInfoUpdate(int UserID, string LoginName, string UserName, int LimitRowCount, string Remark)
@@ -216,22 +216,20 @@ namespace IxsaZo.Portal.DAC
             int ExcuteResult = 0;
             string SqlText = @"Update UserInfo Set LoginName=@LoginName,UserName=@UserName,LimitRowCount=@LimitRowCount,Remark=@Remark Where UserID=@UserID ";
             OleDbParameter[] parameters = new OleDbParameter[]{
-				new OleDbParameter("@UserID",SqlDbType.Int),
 				new OleDbParameter("@LoginName",SqlDbType.NVarChar),
 				new OleDbParameter("@UserName",SqlDbType.NVarChar),
 				new OleDbParameter("@LimitRowCount",SqlDbType.Int),
-				new OleDbParameter("@Remark",SqlDbType.NVarChar)
+				new OleDbParameter("@Remark",SqlDbType.NVarChar),
+				new OleDbParameter("@UserID",SqlDbType.Int)
                 };
 
-            parameters[0].Value = UserID;
-            parameters[1].Value = LoginName;
-            parameters[2].Value = UserName;
-            parameters[3].Value = LimitRowCount;
-            parameters[4].Value = Remark;
+            parameters[0].Value = LoginName;
+            parameters[1].Value = UserName;
+            parameters[2].Value = LimitRowCount;
+            parameters[3].Value = Remark;
+            parameters[4].Value = UserID;
 
-            OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
-
-            ExcuteResult = int.Parse(parameters[0].Value.ToString());
+            ExcuteResult = OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
             return ExcuteResult;
         }
         public static int UserInfoDelete(int UserID)
@@ -242,8 +240,7 @@ namespace IxsaZo.Portal.DAC
 				new OleDbParameter("@UserID",SqlDbType.Int)
                 };
             parameters[0].Value = UserID;
-            OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
-            ExcuteResult = int.Parse(parameters[0].Value.ToString());
+            ExcuteResult = OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
             return ExcuteResult;
         }
         #endregion
@@ -298,12 +295,12 @@ namespace IxsaZo.Portal.DAC
             int ExcuteResult = 0;
             string SqlText = @"Update UserInfo Set PassWord2 = @PassWord2 Where UserID=@UserID;";
             OleDbParameter[] parameters = new OleDbParameter[] { 
-                 new OleDbParameter("@UserID",SqlDbType.Int),
-                 new OleDbParameter("@PassWord2",SqlDbType.NVarChar)
+                 new OleDbParameter("@PassWord2",SqlDbType.NVarChar),
+                 new OleDbParameter("@UserID",SqlDbType.Int)
             };
 
-            parameters[0].Value = UserID;
-            parameters[1].Value = PassWord2;
+            parameters[0].Value = PassWord2;
+            parameters[1].Value = UserID;
 
             ExcuteResult = OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
             return ExcuteResult;

@@ -220,7 +220,7 @@ namespace IxsaZo.Portal.DAC.Tests
             string json = SysDeptInfos.SysDeptInfoGetListForJson(out rowCount, 1, 1, "DeptCode", "desc", "生产");
             JsonElement root = JsonDocument.Parse(json).RootElement;
             Assert.Equal(2, rowCount);
-            Assert.Equal(3, root.GetProperty("total").GetInt32());
+            Assert.Equal(2, root.GetProperty("total").GetInt32());
             Assert.Equal(2, root.GetProperty("records").GetInt32());
             Assert.Equal(third.ToString(), root.GetProperty("rows")[0].GetProperty("id").GetString());
 
@@ -236,8 +236,8 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal("颜色", fco.FieldCustomTitle);
             Assert.Equal(id, fco.OrderNum);
 
-            Assert.Equal(2, FieldCustoms.FieldCustomInsert(2));
             DataTable defaults = ExecuteQuery("Select * From FieldCustomDefault");
+            Assert.Equal(defaults.Rows.Count, FieldCustoms.FieldCustomInsert(2));
             FieldCustomList all = FieldCustoms.FieldCustomGetList();
             Assert.Equal(defaults.Rows.Count + 1, all.Count);
             FieldCustomObject copied = all.Single(f => f.GroupID == 2 && f.FieldName == "ProductName");
@@ -262,7 +262,7 @@ namespace IxsaZo.Portal.DAC.Tests
         [Fact]
         public void J09_PrintTemplates()
         {
-            ReportLists.ReportListInsert(4, 1, 2, 9, "<a/>");
+            Assert.Equal(1, ReportLists.ReportListInsert(4, 1, 2, 9, "<a/>"));
             ReportLists.ReportListInsert(4, 1, 2, 9, "<b/>");
             ReportLists.ReportListInsert(4, 1, 3, 9, "<c/>");
             ReportListList all = ReportLists.ReportListGetList();
@@ -292,12 +292,13 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(3, rowCount);
             Assert.Equal(all[2].ReportID, Assert.Single(page).ReportID);
 
-            ExecuteSql("Update ReportList Set DeptName='仓库' Where ReportID=" + all[2].ReportID);
-            string json = ReportLists.ReportListGetListForJson(out rowCount, 1, 10, "ReportID", "ASC", "仓");
+            string json = ReportLists.ReportListGetListForJson(out rowCount, 1, 10, "ReportName", "ASC", "发货");
             JsonElement root = JsonDocument.Parse(json).RootElement;
             Assert.Equal(1, rowCount);
             Assert.Equal(1, root.GetProperty("records").GetInt32());
-            Assert.Equal(all[2].ReportID.ToString(), root.GetProperty("rows")[0].GetProperty("id").GetString());
+            Assert.Equal(all[1].ReportID.ToString(), root.GetProperty("rows")[0].GetProperty("id").GetString());
+            ReportLists.ReportListGetListForJson(out rowCount, 1, 10, "ReportID", "ASC", "");
+            Assert.Equal(3, rowCount);
 
             Assert.Equal(1, ReportLists.ReportListDelete(all[0].ReportID));
             Assert.Null(ReportLists.ReportListGetByReportID(all[0].ReportID));

@@ -27,7 +27,7 @@ namespace IxsaZo.Portal.DAC.Tests
             ExecuteSql("Update UserInfo Set UserType=1 Where UserID=" + id);
             Assert.Equal(id, UserInfos.UserInfoLoginByAdmin("zhang", "h1").UserID);
 
-            Assert.Equal(id, UserInfos.UserInfoUpdate(id, "zhangsan", "张三丰", 80, "改"));
+            Assert.Equal(1, UserInfos.UserInfoUpdate(id, "zhangsan", "张三丰", 80, "改"));
             UserInfoObject client = UserInfos.UserInfoGetByUserIDForClient(id);
             Assert.Equal("张三丰", client.UserName);
             Assert.Equal(80, client.LimitRowCount);
@@ -48,7 +48,7 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal(3, rowCount);
             Assert.Equal("li", page.Rows[0]["LoginName"]);
 
-            Assert.Equal(id, UserInfos.UserInfoDelete(id));
+            Assert.Equal(1, UserInfos.UserInfoDelete(id));
             Assert.Null(UserInfos.UserInfoGetByUserID(id));
         }
 
@@ -109,21 +109,23 @@ namespace IxsaZo.Portal.DAC.Tests
 
             DataTable grants = new DataTable();
             grants.Columns.Add("RightID", typeof(int));
-            grants.Rows.Add(users);
+            grants.Rows.Add(reports);
             SysUserRights.SysUserRightUpdate(8, grants);
-            SysUserRights.SysUserRightInsert(8, reports);
-            Assert.True(SysUserRights.SysUserRightHasRight(8, "user.aspx"));
+            SysUserRights.SysUserRightInsert(8, users);
+            Assert.False(SysUserRights.SysUserRightHasRight(8, "user.aspx"));
+            Assert.Empty(SysRights.SysRightGetListByParentID(system));
+            Assert.Equal(new[] { system, reports }, SysRights.SysRightGetList().Select(r => r.RightID).ToArray());
             Assert.True(SysUserRights.SysUserRightHasRight(8, "report.aspx"));
             Assert.False(SysUserRights.SysUserRightHasRight(9, "user.aspx"));
             Assert.True(SysUserRights.SysUserRightHasRight(1, "nothing.aspx"));
             Assert.False(SysUserRights.SysUserRightHasRight(8, null));
 
             DataTable view = SysUserRights.SysUserRightGetListByUserID(8);
-            Assert.Equal(new[] { 0, users, reports }, view.Rows.Cast<DataRow>().Select(r => (int)r["IsSel"]).ToArray());
+            Assert.Equal(new[] { 0, reports }, view.Rows.Cast<DataRow>().Select(r => (int)r["IsSel"]).ToArray());
             Assert.Equal(system, (int)view.Rows[1]["ParentID"]);
 
             SysUserRights.SysUserRightDelete(8);
-            Assert.False(SysUserRights.SysUserRightHasRight(8, "user.aspx"));
+            Assert.False(SysUserRights.SysUserRightHasRight(8, "report.aspx"));
             Assert.True(SysUserRights.SysUserRightGetListByUserID(8).Rows.Cast<DataRow>().All(r => (int)r["IsSel"] == 0));
         }
 
@@ -167,7 +169,7 @@ namespace IxsaZo.Portal.DAC.Tests
                 Assert.NotSame(cached[0], p[0]);
                 db.SetIntParaValue(ref p[0], 1);
                 db.SetStrParaValue(ref p[1], "标题" + i);
-                db.SetParaValue(p[2], new DateTime(2024, 1, i));
+                db.SetParaValue(p[2], new DateTime(2024, 1, 6 - i));
                 db.ExecuteNonQuery(db.conn, CommandType.Text, insert, p);
             }
             Assert.Null(cached[0].Value);
@@ -184,9 +186,9 @@ namespace IxsaZo.Portal.DAC.Tests
             int rowCount;
             DataTable page = db.NewsGetList(out rowCount, 1, 2, 1, "");
             Assert.Equal(5, rowCount);
-            Assert.Equal(new[] { "标题5", "标题4" }, page.Rows.Cast<DataRow>().Select(r => (string)r["ArticleTitle"]).ToArray());
+            Assert.Equal(new[] { "标题1", "标题2" }, page.Rows.Cast<DataRow>().Select(r => (string)r["ArticleTitle"]).ToArray());
             page = db.NewsGetList(out rowCount, 2, 2, 0, "");
-            Assert.Equal(new[] { "标题3", "标题2" }, page.Rows.Cast<DataRow>().Select(r => (string)r["ArticleTitle"]).ToArray());
+            Assert.Equal(new[] { "标题3", "标题4" }, page.Rows.Cast<DataRow>().Select(r => (string)r["ArticleTitle"]).ToArray());
             page = db.NewsGetList(out rowCount, 1, 10, 1, "4");
             Assert.Equal(1, rowCount);
             Assert.Equal("新闻", page.Rows[0]["ArticleTypeName"]);

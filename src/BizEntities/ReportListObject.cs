@@ -22,8 +22,6 @@ namespace IxsaZo.Portal.BizEntities
         private int _PrintRowCount = 0;
         private int _UserID = 0;
         private string _Remark = "";
-        private string _DeptCode = "";
-        private string _DeptName = "";
 
         public ReportListObject()
         {
@@ -46,8 +44,6 @@ namespace IxsaZo.Portal.BizEntities
             loader.LoadInt32("PrintRowCount", ref _PrintRowCount);
             loader.LoadInt32("UserID", ref _UserID);
             loader.LoadString("Remark", ref _Remark);
-            loader.LoadString("DeptCode", ref _DeptCode);
-            loader.LoadString("DeptName", ref _DeptName);
         }
 
         public int ReportID
@@ -126,18 +122,6 @@ namespace IxsaZo.Portal.BizEntities
         {
             get { return _Remark; }
             set { _Remark = value; }
-        }
-
-        public string DeptCode
-        {
-            get { return _DeptCode; }
-            set { _DeptCode = value; }
-        }
-
-        public string DeptName
-        {
-            get { return _DeptName; }
-            set { _DeptName = value; }
         }
     }
 }

@@ -130,14 +130,14 @@ namespace DAL
             // inner query also calls ArticleInfo A.
             String strSql = @"select top @PageSize A.ArticleID,A.ArticleTitle,B.ArticleTypeName from ArticleInfo A ,ArticleType B 
                         where A.ArticleID not in (select top @pageStart ArticleID From ArticleInfo A
-                        Where 2>1 {0} Order By ArticleID Desc) And A.ArticleTypeID=B.ArticleTypeID {0} Order By AddDate Desc ";
+                        Where 2>1 {0} Order By AddDate Desc,ArticleID Desc) And A.ArticleTypeID=B.ArticleTypeID {0} Order By AddDate Desc,A.ArticleID Desc ";
 
             // The first page skips nothing, so the NOT IN subquery is left out.
             if (pageStart == 0)
             {
 
                 strSql = @"select top @PageSize A.ArticleID,A.ArticleTitle,B.ArticleTypeName from ArticleInfo A ,ArticleType B 
-                        where A.ArticleTypeID=B.ArticleTypeID {0} Order By AddDate Desc ";
+                        where A.ArticleTypeID=B.ArticleTypeID {0} Order By AddDate Desc,A.ArticleID Desc ";
             }
 
             // TOP takes a literal count here, so both numbers are written into the text before the

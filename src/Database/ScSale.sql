@@ -200,9 +200,7 @@ CREATE TABLE ReportList (
     OrderNo INT,
     PrintRowCount INT,
     UserID INT,
-    Remark TEXT,
-    DeptCode TEXT,
-    DeptName TEXT
+    Remark TEXT
 );
 
 CREATE TABLE INV_GoodsUnit (
