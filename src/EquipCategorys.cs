@@ -244,9 +244,8 @@ namespace IxsaZo.Portal.DAC
             cmdParms[2].Value = OrderNo;
             cmdParms[3].Value = Remark;
             OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, sql, cmdParms);
-            // The new row's ID is taken as the largest CategoryID after the insert. It is read on
-            // a fresh connection, not on conn.
-            re = GetNewID();
+            // The new row's ID, read on conn, the connection that inserted it.
+            re = OleDbHelper.GetIdentity(conn);
             return re;
         }
 

@@ -49,8 +49,7 @@ namespace IxsaZo.Portal.DAC
         {
             int iID = 0;
 
-            // Returns the highest MoveID in the table. EquipMoveAdd calls this right after its
-            // insert and hands the result back as the new move's id.
+            // Returns the highest MoveID in the table.
             string strSQL = "Select Max(MoveID) As ID From EquipMove ";
 
             using (OleDbDataReader dr =
@@ -152,12 +151,16 @@ namespace IxsaZo.Portal.DAC
             }
             #endregion
 
-            int iResult = OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING,
-                CommandType.Text, strSQL, parameters);
+            int iResult;
+            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
+            {
+                iResult = OleDbHelper.ExecuteNonQuery(conn,
+                    CommandType.Text, strSQL, parameters);
 
-            // The affected-row count is discarded, and the caller receives the id from GetNewID
-            // instead.
-            iResult = GetNewID();
+                // The affected-row count is discarded, and the caller receives the new move's id,
+                // read on the connection that inserted it.
+                iResult = OleDbHelper.GetIdentity(conn);
+            }
             return iResult;
         }
 
@@ -483,52 +486,45 @@ namespace IxsaZo.Portal.DAC
             // outer TOP takes 10 of them.
             int endIndex = pageNo * pageSize;
 
-            string strSQL = @"Select A.*,B.EquipName,B.EquipCode,C.DeptName,E.StatusName From ((
+            string strSQL = @"Select A.*,B.DeptName as SourceDeptName,C.DeptName as DestDeptName,E.StatusName From ((
                                 (SELECT TOP @PageSize * FROM 
                                 (SELECT TOP @totalCount * FROM EquipMove Where Status = 9 {0} ORDER BY MoveID DESC) 
                                 ORDER BY MoveID ) A
-                                Left Join EquipInfo B On (A.EquipID=B.EquipID))
-                                Left Join SysDeptInfo C On (A.DeptID=C.DeptID))
+                                Left Join SysDeptInfo B On (A.SourceDeptID=B.DeptID))
+                                Left Join SysDeptInfo C On (A.DestDeptID=C.DeptID))
                                 Left Join EquipMoveStatus E On (A.Status=E.StatusID) ";
             string strSearch = "";
             bool hasKey = false;
 
+            // The equipment is found on the move's lines, and a department on either end of the
+            // move.
             if (EquipID > 0)
             {
-                strSearch += string.Format(" And EquipID = {0} ", EquipID);
+                strSearch += string.Format(" And MoveID in (Select MoveID From EquipMoveDetail Where EquipID ={0}) ", EquipID);
             }
             if (DeptID > 0)
             {
-                strSearch += string.Format(" And DeptID = {0} ", DeptID);
+                strSearch += string.Format(" And (SourceDeptID = {0} or DestDeptID = {0}) ", DeptID);
             }
             if (Key != "")
             {
-                strSearch += @" And ((EquipPart like @Key0) or (Symptom like @Key1) 
-                or (Repairman like @Key2)  or (CauseOfFailure like @Key3) ) ";
+                strSearch += " And (MoveTitle like @Key0) ";
                 hasKey = true;
             }
 
             strSQL = string.Format(strSQL, strSearch);
-            // TOP receives these values as literal text, not as bound parameters, so only the @Key
-            // placeholders remain for OLE DB to bind.
-            strSQL = strSQL.Replace("@PageSize", pageSize.ToString());
-            strSQL = strSQL.Replace("@totalCount", endIndex.ToString());
-
-            DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, strSQL,
-                hasKey ? KeyParameters(Key, 4) : null);
-            DataTable dt = ds.Tables[0];
 
             // The count query reuses the same filter text, so rowCount follows the page query's
-            // filter. It gets a fresh parameter array instead of the one already given to the
-            // first command.
-            strSQL = @"Select Count(*) As iCount from EquipMove 
+            // filter. It runs first, so that the last page takes only the rows that are left, and
+            // gets a fresh parameter array instead of the one given to the page query.
+            string countSQL = @"Select Count(*) As iCount from EquipMove 
                             Where Status = 9 {0} ";
-            strSQL = string.Format(strSQL, strSearch);
+            countSQL = string.Format(countSQL, strSearch);
             rowCount = 0;
 
             using (OleDbDataReader dr =
               OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text,
-              strSQL, hasKey ? KeyParameters(Key, 4) : null))
+              countSQL, hasKey ? KeyParameters(Key, 1) : null))
             {
                 while (dr.Read())
                 {
@@ -536,6 +532,17 @@ namespace IxsaZo.Portal.DAC
                     fl.LoadInt32("iCount", ref rowCount);
                 }
             }
+            if (rowCount > startIndex && rowCount < endIndex)
+                pageSize = rowCount - startIndex;
+
+            // TOP receives these values as literal text, not as bound parameters, so only the @Key
+            // placeholder remains for OLE DB to bind.
+            strSQL = strSQL.Replace("@PageSize", pageSize.ToString());
+            strSQL = strSQL.Replace("@totalCount", endIndex.ToString());
+
+            DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, strSQL,
+                hasKey ? KeyParameters(Key, 1) : null);
+            DataTable dt = ds.Tables[0];
 
             return dt;
         }

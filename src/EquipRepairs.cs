@@ -342,14 +342,14 @@ namespace IxsaZo.Portal.DAC
             // Example: pageNo 3 and pageSize 10 give 30, so the inner query takes the top 30 rows.
             int limitIndex = pageNo * pageSize;/***数据库所需索引*****/
 
-            // The inner TOP takes the first pageNo*pageSize rows by EquipID descending. The outer
-            // TOP keeps the last pageSize of those by reversing the order. Example: with pageNo 3
-            // and pageSize 10, this gives rows 21–30 of the descending order, returned in
-            // ascending EquipID order.
+            // The inner TOP takes the first pageNo*pageSize rows by RepairID descending. The outer
+            // TOP keeps the last pageSize of those by reversing the order, or on the last page the
+            // rows left after the pages before. Example: with pageNo 3 and pageSize 10, this gives
+            // rows 21–30 of the descending order, returned in ascending RepairID order.
             string sql = @"Select A.*,B.EquipName,B.EquipCode,C.DeptName,E.StatusName From ((
                                 (SELECT TOP @PageSize * FROM 
-                                (SELECT TOP @totalCount * FROM EquipRepair Where Status = 9 {0} ORDER BY EquipID DESC) 
-                                ORDER BY EquipID ) A
+                                (SELECT TOP @totalCount * FROM EquipRepair Where Status = 9 {0} ORDER BY RepairID DESC) 
+                                ORDER BY RepairID ) A
                                 Left Join EquipInfo B On (A.EquipID=B.EquipID))
                                 Left Join SysDeptInfo C On (A.DeptID=C.DeptID))
                                 Left Join EquipRepairStatus E On (A.Status=E.StatusID) ";
@@ -375,24 +375,17 @@ namespace IxsaZo.Portal.DAC
             }
 
             sql = string.Format(sql, swhere);
-            // The TOP counts are written into the text as numbers, not bound as parameters. This
-            // runs after string.Format so the filter text is already in place.
-            sql = sql.Replace("@PageSize", pageSize.ToString());
-            sql = sql.Replace("@totalCount", limitIndex.ToString());
-            // The four key parameters match @Key0–@Key3 in the filter, in order.
-            DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, sql, hasKey ? KeyParams(Key, 4) : null);
-            DataTable dt = ds.Tables[0];
 
             // The count reuses the same filter without TOP, so it counts every match across all
-            // pages.
-            sql = @"Select Count(*) As iCount from EquipRepair 
+            // pages. It runs first, so that the last page takes only the rows that are left.
+            string countSql = @"Select Count(*) As iCount from EquipRepair 
                             Where Status = 9 {0} ";
-            sql = string.Format(sql, swhere);
+            countSql = string.Format(countSql, swhere);
             rowCount = 0;
-            // A new parameter array is built because parameter objects already added to the first
+            // A new parameter array is built because parameter objects already added to one
             // command cannot be added to another one.
             using (OleDbDataReader odr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING,
-                CommandType.Text, sql, hasKey ? KeyParams(Key, 4) : null))
+                CommandType.Text, countSql, hasKey ? KeyParams(Key, 4) : null))
             {
                 // Count(*) returns a single row, so rowCount ends up with that value. If no row is
                 // read, it stays 0.
@@ -402,6 +395,16 @@ namespace IxsaZo.Portal.DAC
                     fl.LoadInt32("iCount", ref rowCount);
                 }
             }
+            if (rowCount > firstIndexInPage && rowCount < limitIndex)
+                pageSize = rowCount - firstIndexInPage;
+
+            // The TOP counts are written into the text as numbers, not bound as parameters. This
+            // runs after string.Format so the filter text is already in place.
+            sql = sql.Replace("@PageSize", pageSize.ToString());
+            sql = sql.Replace("@totalCount", limitIndex.ToString());
+            // The four key parameters match @Key0–@Key3 in the filter, in order.
+            DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, sql, hasKey ? KeyParams(Key, 4) : null);
+            DataTable dt = ds.Tables[0];
             return dt;
         }
 

@@ -350,15 +350,15 @@ namespace IxsaZo.Portal.DAC
         public static DataTable EquipScrapGetList(out int rowCount, int pageNo, int pageSize, int EquipID, int DeptID, string Key)
         {
             // pageNo starts at 1. For example, pageNo=3 and pageSize=10 give an inner TOP 30
-            // sorted by EquipID descending. From those, the outer TOP 10 in ascending order takes
-            // the last ten of the thirty.
+            // sorted by ScrapID descending. From those, the outer TOP 10 in ascending order takes
+            // the last ten of the thirty; on the last page it takes only the rows that are left.
             int startRow = (pageNo - 1) * pageSize;
             int recordCount = pageNo * pageSize;
 
             string strSql = @"Select A.*,B.EquipName,B.EquipCode,C.DeptName,E.StatusName From ((
                                 (SELECT TOP @PageSize * FROM 
-                                (SELECT TOP @totalCount * FROM EquipScrap Where Status = 9 {0} ORDER BY EquipID DESC) 
-                                ORDER BY EquipID ) A
+                                (SELECT TOP @totalCount * FROM EquipScrap Where Status = 9 {0} ORDER BY ScrapID DESC) 
+                                ORDER BY ScrapID ) A
                                 Left Join EquipInfo B On (A.EquipID=B.EquipID))
                                 Left Join SysDeptInfo C On (A.DeptID=C.DeptID))
                                 Left Join EquipScrapStatus E On (A.Status=E.StatusID) ";
@@ -379,31 +379,22 @@ namespace IxsaZo.Portal.DAC
             {
                 // Four placeholders need four parameters, all with the same value, because OleDb
                 // matches them by position.
-                strWhere += @" And ((EquipPart like @Key1) or (Symptom like @Key2) 
-                or (Repairman like @Key3)  or (CauseOfFailure like @Key4) ) ";
+                strWhere += @" And ((ScrapTitle like @Key1) or (Remark like @Key2) 
+                or (ProcessingMan like @Key3)  or (CauseOfFailure like @Key4) ) ";
             }
 
             strSql = string.Format(strSql, strWhere);
 
-            // TOP does not accept a bound parameter, so both values are put into the SQL text.
-            // They are ints, so only digits are inserted.
-            strSql = strSql.Replace("@PageSize", pageSize.ToString());
-            strSql = strSql.Replace("@totalCount", recordCount.ToString());
-
-            DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, strSql,
-                Key != "" ? CreateKeyParams(Key, 4) : null);
-            DataTable dt = ds.Tables[0];
-
             // The count uses the same strWhere without the joins. rowCount is the total number of
             // matching rows, not the size of this page.
-            strSql = @"Select Count(*) As iCount from EquipScrap 
+            string countSql = @"Select Count(*) As iCount from EquipScrap 
                             Where Status = 9 {0} ";
 
-            strSql = string.Format(strSql, strWhere);
+            countSql = string.Format(countSql, strWhere);
 
             // rowCount stays 0 if the count query returns no row.
             rowCount = 0;
-            using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, strSql,
+            using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, countSql,
                 Key != "" ? CreateKeyParams(Key, 4) : null))
             {
                 while (dr.Read())
@@ -413,6 +404,17 @@ namespace IxsaZo.Portal.DAC
                     loader.LoadInt32("iCount", ref rowCount);
                 }
             }
+            if (rowCount > startRow && rowCount < recordCount)
+                pageSize = rowCount - startRow;
+
+            // TOP does not accept a bound parameter, so both values are put into the SQL text.
+            // They are ints, so only digits are inserted.
+            strSql = strSql.Replace("@PageSize", pageSize.ToString());
+            strSql = strSql.Replace("@totalCount", recordCount.ToString());
+
+            DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, strSql,
+                Key != "" ? CreateKeyParams(Key, 4) : null);
+            DataTable dt = ds.Tables[0];
             return dt;
         }
 

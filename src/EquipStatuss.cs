@@ -72,7 +72,7 @@ namespace IxsaZo.Portal.DAC
                 };
                 parameters[0].Value = StatusName;
 
-                using (IDataReader reader = OleDbHelper.ExecuteReader(IxsaZo.Portal.Facilities.OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters))
+                using (IDataReader reader = OleDbHelper.ExecuteReader(conn, CommandType.Text, SqlText, parameters))
                 {
                     if (reader.Read())
                         returnValue = new EquipStatusObject((IDataRecord)reader);
@@ -149,8 +149,7 @@ namespace IxsaZo.Portal.DAC
         #region 门类目录添加更新删除
 
         /// <summary>
-        /// The returned ID comes from a separate Max(StatusID) query run after the insert. It is
-        /// the largest StatusID in the table at that moment.
+        /// Returns the new row's StatusID, read on the connection that inserted it.
         /// </summary>
         public static int EquipStatusInsert(int ParentStatusID, string CategoryName, int OrderNo, string Remark)
         {
@@ -171,9 +170,12 @@ namespace IxsaZo.Portal.DAC
             parameters[2].Value = OrderNo;
             parameters[3].Value = Remark;
 
-            OleDbHelper.ExecuteNonQuery(IxsaZo.Portal.Facilities.OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
+            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
+            {
+                OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, SqlText, parameters);
 
-            ExcuteResult = EquipStatuss.GetNewID();
+                ExcuteResult = OleDbHelper.GetIdentity(conn);
+            }
 
             return ExcuteResult;
         }
@@ -197,7 +199,7 @@ namespace IxsaZo.Portal.DAC
             parameters[2].Value = Remark;
             parameters[3].Value = StatusID;
 
-            OleDbHelper.ExecuteNonQuery(IxsaZo.Portal.Facilities.OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
+            ExcuteResult = OleDbHelper.ExecuteNonQuery(IxsaZo.Portal.Facilities.OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
 
             return ExcuteResult;
         }
@@ -216,9 +218,7 @@ namespace IxsaZo.Portal.DAC
             parameters[0].Value = ParentStatusID;
             parameters[1].Value = StatusID;
 
-            OleDbHelper.ExecuteNonQuery(IxsaZo.Portal.Facilities.OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
-
-            ExcuteResult = int.Parse(parameters[0].Value.ToString());
+            ExcuteResult = OleDbHelper.ExecuteNonQuery(IxsaZo.Portal.Facilities.OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
             return ExcuteResult;
         }
 

@@ -221,6 +221,10 @@ namespace IxsaZo.Portal.DAC.Tests
             int rowCount;
             Assert.Equal(later, EquipMoves.EquipMoveGetList(out rowCount, 1, 1, 0, 0, "").Rows[0]["MoveID"]);
             Assert.Equal(moveID, EquipMoves.EquipMoveGetList(out rowCount, 2, 1, 0, 0, "").Rows[0]["MoveID"]);
+            DataRow paged = EquipMoves.EquipMoveGetList(out rowCount, 1, 10, lathe, to, "车床").Rows.Cast<DataRow>().Single();
+            Assert.Equal(moveID, paged["MoveID"]);
+            Assert.Equal("二车间", paged["DestDeptName"]);
+            Assert.Equal(1, rowCount);
 
             Assert.Equal(1, EquipMoves.EquipMoveDelete(moveID));
             Assert.Null(EquipMoves.EquipMoveGetByMoveID(moveID));
@@ -316,9 +320,9 @@ namespace IxsaZo.Portal.DAC.Tests
                 ExecuteSql(string.Format(
                     "Insert Into EquipRepair (EquipID,DeptID,Status,Symptom) Values ({0},{1},{2},'{3}')", equip, dept, i == 3 ? 1 : 9, i % 2 == 0 ? "漏油" : "异响"));
                 ExecuteSql(string.Format(
-                    "Insert Into EquipScrap (EquipID,DeptID,Status,Symptom) Values ({0},{1},9,'{2}')", equip, dept, i % 2 == 0 ? "漏油" : "异响"));
+                    "Insert Into EquipScrap (EquipID,DeptID,Status,Remark) Values ({0},{1},9,'{2}')", equip, dept, i % 2 == 0 ? "漏油" : "异响"));
                 ExecuteSql(string.Format(
-                    "Insert Into EquipMove (EquipID,DeptID,Status,Symptom) Values ({0},{1},9,'{2}')", equip, dept, i % 2 == 0 ? "漏油" : "异响"));
+                    "Insert Into EquipMove (SourceDeptID,DestDeptID,Status,MoveTitle) Values ({0},0,9,'{1}')", dept, i % 2 == 0 ? "返修" : "调拨"));
             }
             int rowCount;
             // Approved repairs are equipment 1, 2, 4 and 5; page 1 holds the two highest IDs.
@@ -333,15 +337,29 @@ namespace IxsaZo.Portal.DAC.Tests
             Assert.Equal("设备4", keyed.Rows.Cast<DataRow>().Single()["EquipName"]);
             keyed = EquipRepairs.EquipRepairGetList(out rowCount, 2, 1, 0, dept, "漏油");
             Assert.Equal("设备2", keyed.Rows.Cast<DataRow>().Single()["EquipName"]);
+            DataTable last = EquipRepairs.EquipRepairGetList(out rowCount, 2, 3, 0, 0, "");
+            Assert.Equal("设备1", last.Rows.Cast<DataRow>().Single()["EquipName"]);
 
             Assert.Equal(2, EquipScraps.EquipScrapGetList(out rowCount, 2, 2, 0, 0, "").Rows.Count);
             Assert.Equal(5, rowCount);
             Assert.Single(EquipScraps.EquipScrapGetList(out rowCount, 2, 1, 0, dept, "漏油").Rows);
             Assert.Equal(2, rowCount);
+            Assert.Equal(new[] { 1 }, Column(EquipScraps.EquipScrapGetList(out rowCount, 3, 2, 0, 0, ""), "ScrapID"));
             Assert.Equal(2, EquipMoves.EquipMoveGetList(out rowCount, 2, 2, 0, 0, "").Rows.Count);
             Assert.Equal(5, rowCount);
-            Assert.Single(EquipMoves.EquipMoveGetList(out rowCount, 2, 1, 0, dept, "漏油").Rows);
+            Assert.Single(EquipMoves.EquipMoveGetList(out rowCount, 2, 1, 0, dept, "返修").Rows);
             Assert.Equal(2, rowCount);
+            Assert.Equal(new[] { 1 }, Column(EquipMoves.EquipMoveGetList(out rowCount, 3, 2, 0, 0, ""), "MoveID"));
+
+            // Reports of one piece of equipment page by their own IDs, newest first.
+            int first = (int)ExecuteQuery("Select Min(EquipID) From EquipInfo").Rows[0][0];
+            for (int i = 0; i < 2; i++)
+            {
+                ExecuteSql(string.Format("Insert Into EquipRepair (EquipID,DeptID,Status) Values ({0},{1},9)", first, dept));
+                ExecuteSql(string.Format("Insert Into EquipScrap (EquipID,DeptID,Status) Values ({0},{1},9)", first, dept));
+            }
+            Assert.Equal(new[] { 7, 6, 1 }, Enumerable.Range(1, 3).Select(p => Column(EquipRepairs.EquipRepairGetList(out rowCount, p, 1, first, 0, ""), "RepairID").Single()).ToArray());
+            Assert.Equal(new[] { 7, 6, 1 }, Enumerable.Range(1, 3).Select(p => Column(EquipScraps.EquipScrapGetList(out rowCount, p, 1, first, 0, ""), "ScrapID").Single()).ToArray());
         }
     }
 }

@@ -22,12 +22,6 @@ namespace IxsaZo.Portal.BizEntities
         private int _ExamUserID = 0;
         private DateTime _ExamTime = DateTime.MinValue;
         private string _ExamIdea = "";
-        private int _EquipID = 0;
-        private int _DeptID = 0;
-        private string _EquipPart = "";
-        private string _Symptom = "";
-        private string _Repairman = "";
-        private string _CauseOfFailure = "";
 
         public EquipMoveObject()
         {
@@ -50,12 +44,6 @@ namespace IxsaZo.Portal.BizEntities
             loader.LoadInt32("ExamUserID", ref _ExamUserID);
             loader.LoadDateTime("ExamTime", ref _ExamTime);
             loader.LoadString("ExamIdea", ref _ExamIdea);
-            loader.LoadInt32("EquipID", ref _EquipID);
-            loader.LoadInt32("DeptID", ref _DeptID);
-            loader.LoadString("EquipPart", ref _EquipPart);
-            loader.LoadString("Symptom", ref _Symptom);
-            loader.LoadString("Repairman", ref _Repairman);
-            loader.LoadString("CauseOfFailure", ref _CauseOfFailure);
         }
 
         public int MoveID
@@ -134,42 +122,6 @@ namespace IxsaZo.Portal.BizEntities
         {
             get { return _ExamIdea; }
             set { _ExamIdea = value; }
-        }
-
-        public int EquipID
-        {
-            get { return _EquipID; }
-            set { _EquipID = value; }
-        }
-
-        public int DeptID
-        {
-            get { return _DeptID; }
-            set { _DeptID = value; }
-        }
-
-        public string EquipPart
-        {
-            get { return _EquipPart; }
-            set { _EquipPart = value; }
-        }
-
-        public string Symptom
-        {
-            get { return _Symptom; }
-            set { _Symptom = value; }
-        }
-
-        public string Repairman
-        {
-            get { return _Repairman; }
-            set { _Repairman = value; }
-        }
-
-        public string CauseOfFailure
-        {
-            get { return _CauseOfFailure; }
-            set { _CauseOfFailure = value; }
         }
     }
 }

@@ -27,9 +27,6 @@ namespace IxsaZo.Portal.BizEntities
         private DateTime _ProcessingTime = DateTime.MinValue;
         private int _ExamUserID = 0;
         private DateTime _ExamTime = DateTime.MinValue;
-        private string _EquipPart = "";
-        private string _Symptom = "";
-        private string _Repairman = "";
         private string _EquipName = "";
         private string _EquipCode = "";
         private string _DeptName = "";
@@ -61,9 +58,6 @@ namespace IxsaZo.Portal.BizEntities
             loader.LoadDateTime("ProcessingTime", ref _ProcessingTime);
             loader.LoadInt32("ExamUserID", ref _ExamUserID);
             loader.LoadDateTime("ExamTime", ref _ExamTime);
-            loader.LoadString("EquipPart", ref _EquipPart);
-            loader.LoadString("Symptom", ref _Symptom);
-            loader.LoadString("Repairman", ref _Repairman);
             loader.LoadString("EquipName", ref _EquipName);
             loader.LoadString("EquipCode", ref _EquipCode);
             loader.LoadString("DeptName", ref _DeptName);
@@ -176,24 +170,6 @@ namespace IxsaZo.Portal.BizEntities
         {
             get { return _ExamTime; }
             set { _ExamTime = value; }
-        }
-
-        public string EquipPart
-        {
-            get { return _EquipPart; }
-            set { _EquipPart = value; }
-        }
-
-        public string Symptom
-        {
-            get { return _Symptom; }
-            set { _Symptom = value; }
-        }
-
-        public string Repairman
-        {
-            get { return _Repairman; }
-            set { _Repairman = value; }
         }
 
         public string EquipName

@@ -322,13 +322,7 @@ CREATE TABLE EquipMove (
     SubmitTime DATETIME,
     ExamUserID INT,
     ExamTime DATETIME,
-    ExamIdea TEXT,
-    EquipID INT,
-    DeptID INT,
-    EquipPart TEXT,
-    Symptom TEXT,
-    Repairman TEXT,
-    CauseOfFailure TEXT
+    ExamIdea TEXT
 );
 
 CREATE TABLE EquipMoveDetail (
@@ -380,10 +374,7 @@ CREATE TABLE EquipScrap (
     ProcessingMan TEXT,
     ProcessingTime DATETIME,
     ExamUserID INT,
-    ExamTime DATETIME,
-    EquipPart TEXT,
-    Symptom TEXT,
-    Repairman TEXT
+    ExamTime DATETIME
 );
 
 CREATE TABLE ProductInfo (
