@@ -125,8 +125,14 @@ namespace DataProviders
                 }
                 return d.ToString(DateFormat);
             }, true);
-            conn.CreateFunction("DateName", (string part, object date) => part.ToLowerInvariant().StartsWith("m") && ToDate(date) != DateTime.MinValue
-                ? ToDate(date).ToString("MMMM", CultureInfo.InvariantCulture) : DatePart(part, date), true);
+            // SQL Server's DateName gives the month's name; year and day stay numbers here, so that
+            // they compare with numbers as SQL Server compares their digits.
+            conn.CreateFunction("DateName", (string part, object date) =>
+            {
+                object value = DatePart(part, date);
+                bool month = Array.IndexOf(new[] { "month", "mm", "m" }, part.ToLowerInvariant()) >= 0;
+                return value != null && month ? ToDate(date).ToString("MMMM", CultureInfo.InvariantCulture) : value;
+            }, true);
             conn.CreateFunction("DatePart", (string part, object date) => DatePart(part, date), true);
             conn.CreateFunction("Year", (object date) => DatePart("year", date), true);
             conn.CreateFunction("Month", (object date) => DatePart("month", date), true);
