@@ -151,16 +151,9 @@ namespace IxsaZo.Portal.DAC
             }
             #endregion
 
-            int iResult;
-            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
-            {
-                iResult = OleDbHelper.ExecuteNonQuery(conn,
-                    CommandType.Text, strSQL, parameters);
-
-                // The affected-row count is discarded, and the caller receives the new move's id,
-                // read on the connection that inserted it.
-                iResult = OleDbHelper.GetIdentity(conn);
-            }
+            // The caller receives the new move's id, read on the connection that inserted it.
+            int iResult = OleDbHelper.ExecuteInsert(OleDbHelper.CONN_STRING,
+                CommandType.Text, strSQL, parameters);
             return iResult;
         }
 

@@ -170,12 +170,7 @@ namespace IxsaZo.Portal.DAC
             parameters[2].Value = OrderNo;
             parameters[3].Value = Remark;
 
-            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
-            {
-                OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, SqlText, parameters);
-
-                ExcuteResult = OleDbHelper.GetIdentity(conn);
-            }
+            ExcuteResult = OleDbHelper.ExecuteInsert(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters);
 
             return ExcuteResult;
         }

@@ -103,11 +103,7 @@ namespace IxsaZo.Portal.DAC
             parameters[1].Value = Remark;
 
             // Returns the new GoodsUnitID, read on the connection that inserted the row.
-            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
-            {
-                OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, strSql, parameters);
-                result = OleDbHelper.GetIdentity(conn);
-            }
+            result = OleDbHelper.ExecuteInsert(OleDbHelper.CONN_STRING, CommandType.Text, strSql, parameters);
 
             return result;
         }

@@ -261,11 +261,7 @@ namespace IxsaZo.Portal.DAC
             sqlParams[21].Value = Remark;
 
             // The ID is read back on the connection that inserted the slip.
-            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
-            {
-                OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, strSql, sqlParams);
-                NewID = OleDbHelper.GetIdentity(conn);
-            }
+            NewID = OleDbHelper.ExecuteInsert(OleDbHelper.CONN_STRING, CommandType.Text, strSql, sqlParams);
             return NewID;
         }
         /// <summary>

@@ -157,11 +157,7 @@ namespace IxsaZo.Portal.DAC
             ps[3].Value = MemberID;
             ps[4].Value = Remark;
             // Returns the new row's SortID, read on the connection that inserted it.
-            using (OleDbConnection conn = new OleDbConnection(OleDbHelper.CONN_STRING))
-            {
-                OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, sql, ps);
-                iRet = OleDbHelper.GetIdentity(conn);
-            }
+            iRet = OleDbHelper.ExecuteInsert(OleDbHelper.CONN_STRING, CommandType.Text, sql, ps);
             return iRet;
         }
 

@@ -51,6 +51,16 @@ namespace IxsaZo.Portal.Facilities
             return id;
         }
 
+        /// <summary>Runs an insert on a connection of its own and returns the new row's ID.</summary>
+        public static int ExecuteInsert(string connString, CommandType cmdType, string cmdText, params OleDbParameter[] cmdParms)
+        {
+            using (OleDbConnection conn = new OleDbConnection(connString))
+            {
+                DbCalls.ExecuteNonQuery(conn, cmdType, cmdText, cmdParms);
+                return GetIdentity(conn);
+            }
+        }
+
         public static DataSet ExecuteDataset(string connString, CommandType cmdType, string cmdText, params OleDbParameter[] cmdParms)
         {
             using (OleDbConnection conn = new OleDbConnection(connString))
