@@ -586,7 +586,7 @@ INSERT INTO Inv_OutboundList (Status, OutboundTypeID, SaleOrderSN, OutboundDate,
         @Year || substr(''000000'' || (IsNull((SELECT CAST(substr(Max(OutboundListSN2), 5) AS INTEGER)
             FROM Inv_OutboundList WHERE OutboundListSN2 LIKE @Year || ''%''), 0) + 1), -6)
     WHERE @Result = 1;
-SELECT @Result = CASE WHEN @Result = 1 THEN IDENT_CURRENT(''Inv_OutboundList'') ELSE 0 END;
+SELECT @Result = CASE WHEN @Result = 1 THEN SCOPE_IDENTITY() ELSE 0 END;
 INSERT INTO Inv_OutboundList_Detail (OutboundListID, VendorID, ProductName, ProductCode, ProductSpec, Quantity, UnitPrice, Amount, SO_Header_ID, SO_Line_ID)
     SELECT @Result, G.VendorID, V.ProductName, V.ProductCode, V.ProductSpec, G.Quantity - IsNull(G.QuantityOfOut, 0), G.UnitPrice,
         (G.Quantity - IsNull(G.QuantityOfOut, 0)) * G.UnitPrice, G.OrderID, G.RecID
