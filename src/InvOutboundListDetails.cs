@@ -180,7 +180,6 @@ namespace IxsaZo.Portal.DAC
                 Flag = true;
             }
 
-            int Count = 0;
             bool Bool = false;
             for (int j = 0; j < strMoney.Length; j++)
             {
@@ -195,8 +194,6 @@ namespace IxsaZo.Portal.DAC
                 {
                     if (0 == num)
                     {
-                        Count++;
-
                         // A run of zeros writes only one 零, since Bool marks that it is already
                         // written, and a zero in the ones place writes none. Example: 1005 gives
                         // 壹仟零伍元整.
