@@ -34,7 +34,7 @@ namespace IxsaZo.Portal.DAC
             using (IDataReader reader = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters))
             {
                 if (reader.Read())
-                    returnValue = new EquipStatusObject((IDataRecord)reader);
+                    returnValue = new EquipStatusObject(reader);
             }
             return returnValue;
         }
@@ -75,7 +75,7 @@ namespace IxsaZo.Portal.DAC
                 using (IDataReader reader = OleDbHelper.ExecuteReader(conn, CommandType.Text, SqlText, parameters))
                 {
                     if (reader.Read())
-                        returnValue = new EquipStatusObject((IDataRecord)reader);
+                        returnValue = new EquipStatusObject(reader);
                 }
 
                 // 0 is the "not found" result, so a caller cannot tell a missing name from a row
@@ -116,7 +116,7 @@ namespace IxsaZo.Portal.DAC
             using (IDataReader reader = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, null))
             {
                 while (reader.Read())
-                    returnValue.Add(new EquipStatusObject((IDataRecord)reader));
+                    returnValue.Add(new EquipStatusObject(reader));
             }
             return returnValue;
         }
@@ -137,7 +137,7 @@ namespace IxsaZo.Portal.DAC
                 // The aggregate yields one row, so this loop body runs once.
                 while (reader.Read())
                 {
-                    FieldLoader loader = new FieldLoader((IDataRecord)reader);
+                    FieldLoader loader = new FieldLoader(reader);
                     loader.LoadInt32("ID", ref ExcuteResult);
                 }
             }

@@ -32,7 +32,7 @@ namespace IxsaZo.Portal.DAC
             using (SqlDataReader reader = SqlHelper.ExecuteReader(SqlHelper.CONN_STRING_FHD, CommandType.Text, SqlText, parameters))
             {
                 if (reader.Read())
-                    returnValue = new MemberInfoObject((IDataRecord)reader);
+                    returnValue = new MemberInfoObject(reader);
             }
             return returnValue;
         }

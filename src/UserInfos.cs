@@ -30,7 +30,7 @@ namespace IxsaZo.Portal.DAC
             using (OleDbDataReader reader = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters))
             {
                 if (reader.Read())
-                    returnValue = new UserInfoObject((IDataRecord)reader);
+                    returnValue = new UserInfoObject(reader);
             }
             return returnValue;
         }
@@ -59,7 +59,7 @@ namespace IxsaZo.Portal.DAC
                 using (IDataReader reader = OleDbHelper.ExecuteReader(conn, CommandType.Text, SqlText, parameters))
                 {
                     if (reader.Read())
-                        returnValue = new UserInfoObject((IDataRecord)reader);
+                        returnValue = new UserInfoObject(reader);
                 }
             }
             return returnValue;
@@ -87,7 +87,7 @@ namespace IxsaZo.Portal.DAC
             using (OleDbDataReader reader = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters))
             {
                 if (reader.Read())
-                    returnValue = new UserInfoObject((IDataRecord)reader);
+                    returnValue = new UserInfoObject(reader);
             }
             return returnValue;
         }
@@ -133,7 +133,7 @@ namespace IxsaZo.Portal.DAC
             {
                 while (reader.Read())
                 {
-                    FieldLoader loader = new FieldLoader((IDataRecord)reader);
+                    FieldLoader loader = new FieldLoader(reader);
 
                     loader.LoadInt32("iCount", ref rowCount);
                 }
@@ -280,7 +280,7 @@ namespace IxsaZo.Portal.DAC
             using (OleDbDataReader reader = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, SqlText, parameters))
             {
                 if (reader.Read())
-                    returnValue = new UserInfoObject((IDataRecord)reader);
+                    returnValue = new UserInfoObject(reader);
             }
             return returnValue;
         }
