@@ -11,7 +11,7 @@ namespace IxsaZo.Portal.DAC
         public static SysDeptInfoObject SysDeptInfoGetByDeptID(int DeptID)
         {
             // Stays null when no row matches.
-            SysDeptInfoObject obj2 = null;
+            SysDeptInfoObject dept = null;
             string sql = "Select * From SysDeptInfo Where DeptID=@DeptID ";
             OleDbParameter[] commandParameters = new OleDbParameter[] { new OleDbParameter("@DeptID", SqlDbType.Int) };
             commandParameters[0].Value = DeptID;
@@ -19,10 +19,10 @@ namespace IxsaZo.Portal.DAC
             {
                 if (reader.Read())
                 {
-                    obj2 = new SysDeptInfoObject(reader);
+                    dept = new SysDeptInfoObject(reader);
                 }
             }
-            return obj2;
+            return dept;
         }
 
         /// <summary>
@@ -30,12 +30,12 @@ namespace IxsaZo.Portal.DAC
         /// </summary>
         public static int SysDeptInfoGetDeptIDByDeptName(string DeptName)
         {
-            int num = 0;
+            int deptID = 0;
             using (OleDbConnection connection = new OleDbConnection(OleDbHelper.CONN_STRING))
             {
-                num = SysDeptInfoGetDeptIDByDeptName(connection, DeptName);
+                deptID = SysDeptInfoGetDeptIDByDeptName(connection, DeptName);
             }
-            return num;
+            return deptID;
         }
 
         public static int SysDeptInfoGetDeptIDByDeptName(OleDbConnection conn, string DeptName)
@@ -46,7 +46,7 @@ namespace IxsaZo.Portal.DAC
             {
                 return 0;
             }
-            SysDeptInfoObject obj2 = null;
+            SysDeptInfoObject dept = null;
             string sql = "Select * From SysDeptInfo Where DeptName=@DeptName ";
             OleDbParameter[] commandParameters = new OleDbParameter[] { new OleDbParameter("@DeptName", OleDbType.VarChar) };
             commandParameters[0].Value = DeptName;
@@ -54,18 +54,18 @@ namespace IxsaZo.Portal.DAC
             {
                 if (reader.Read())
                 {
-                    obj2 = new SysDeptInfoObject(reader);
+                    dept = new SysDeptInfoObject(reader);
                 }
             }
             int deptID = 0;
             // An unknown name is created as a new department with an empty code, parent 0 and an
             // empty remark, and its new ID is returned. This lookup can therefore write.
-            if (obj2 == null)
+            if (dept == null)
             {
                 deptID = SysDeptInfoInsert(conn, DeptName, "", 0, "");
                 return deptID;
             }
-            return obj2.DeptID;
+            return dept.DeptID;
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace IxsaZo.Portal.DAC
         /// </summary>
         public static SysDeptInfoObject SysDeptInfoGeByDeptName(string DeptName)
         {
-            SysDeptInfoObject obj2 = null;
+            SysDeptInfoObject dept = null;
             string sql = "Select * From SysDeptInfo Where DeptName=@DeptName ";
             OleDbParameter[] commandParameters = new OleDbParameter[] { new OleDbParameter("@DeptName", SqlDbType.NVarChar) };
             commandParameters[0].Value = DeptName;
@@ -82,17 +82,17 @@ namespace IxsaZo.Portal.DAC
             {
                 if (reader.Read())
                 {
-                    obj2 = new SysDeptInfoObject(reader);
+                    dept = new SysDeptInfoObject(reader);
                 }
             }
-            return obj2;
+            return dept;
         }
 
         public static DataTable SysDeptInfoGetList()
         {
             string sql = "Select * from SysDeptInfo ";
-            DataSet set = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, sql, null);
-            return set.Tables[0];
+            DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, sql, null);
+            return ds.Tables[0];
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace IxsaZo.Portal.DAC
         /// <returns></returns>
         public static int GetNewID()
         {
-            int num = 0;
+            int newID = 0;
             // Returns the highest DeptID currently stored, not a reserved value.
             string sql = "Select Max(DeptID) As ID From SysDeptInfo ";
             using (OleDbDataReader reader = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, sql, null))
@@ -109,27 +109,27 @@ namespace IxsaZo.Portal.DAC
                 while (reader.Read())
                 {
                     FieldLoader loader = new FieldLoader(reader);
-                    loader.LoadInt32("ID", ref num);
+                    loader.LoadInt32("ID", ref newID);
                 }
             }
-            return num;
+            return newID;
         }
         /// <summary>
         /// Uses its own connection, disposed after the insert. Returns the new DeptID.
         /// </summary>
         public static int SysDeptInfoInsert(string DeptName, string DeptCode, int ParentDeptID, string Remark)
         {
-            int num = 0;
+            int deptID = 0;
             using (OleDbConnection connection = new OleDbConnection(OleDbHelper.CONN_STRING))
             {
-                num = SysDeptInfoInsert(connection, DeptName, DeptCode, ParentDeptID, Remark);
+                deptID = SysDeptInfoInsert(connection, DeptName, DeptCode, ParentDeptID, Remark);
             }
-            return num;
+            return deptID;
         }
 
         public static int SysDeptInfoInsert(OleDbConnection conn, string DeptName, string DeptCode, int ParentDeptID, string Remark)
         {
-            int num = 0;
+            int deptID = 0;
             string sql;
             // Keep this array in the same order as the placeholders in the INSERT. OleDb binds
             // parameters by position.
@@ -145,15 +145,14 @@ namespace IxsaZo.Portal.DAC
             commandParameters[1].Value = DeptCode;
             commandParameters[2].Value = ParentDeptID;
             commandParameters[3].Value = Remark;
-            num = OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, sql, commandParameters);
-            // The rows-affected count is replaced by the new DeptID, read on the same connection.
-            num = OleDbHelper.GetIdentity(conn);
-            return num;
+            OleDbHelper.ExecuteNonQuery(conn, CommandType.Text, sql, commandParameters);
+            // The new DeptID, read on the same connection.
+            deptID = OleDbHelper.GetIdentity(conn);
+            return deptID;
         }
 
         public static int SysDeptInfoUpdate(int DeptID, string DeptName, string DeptCode, int ParentDeptID, string Remark)
         {
-            int num = 0;
             string sql = "Update SysDeptInfo Set DeptName=@DeptName,DeptCode=@DeptCode,ParentDeptID=@ParentDeptID,Remark=@Remark \r\n                                 Where DeptID=@DeptID ;";
             // The order here must follow the placeholders in the UPDATE, with DeptID last.
             OleDbParameter[] commandParameters = new OleDbParameter[] { new OleDbParameter("@DeptName", SqlDbType.NVarChar), new OleDbParameter("@DeptCode", SqlDbType.NVarChar), new OleDbParameter("@ParentDeptID", SqlDbType.Int), new OleDbParameter("@Remark", SqlDbType.NVarChar), new OleDbParameter("@DeptID", SqlDbType.Int) };
@@ -197,11 +196,11 @@ namespace IxsaZo.Portal.DAC
             // rowCount is the total row count of the table, independent of the page requested.
             sql = "Select Count(*) As iCount from SysDeptInfo Where 2>1 ";
             rowCount = 0;
-            using (OleDbDataReader reader2 = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, sql, null))
+            using (OleDbDataReader reader = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, sql, null))
             {
-                while (reader2.Read())
+                while (reader.Read())
                 {
-                    FieldLoader loader = new FieldLoader(reader2);
+                    FieldLoader loader = new FieldLoader(reader);
                     loader.LoadInt32("iCount", ref rowCount);
                 }
             }
@@ -233,25 +232,25 @@ namespace IxsaZo.Portal.DAC
              };
             commandParameters[0].Value = pageSize;
             commandParameters[1].Value = pageNo;
-            DataSet dt = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, DataSql, commandParameters);
+            DataSet ds = OleDbHelper.ExecuteDataset(OleDbHelper.CONN_STRING, CommandType.Text, DataSql, commandParameters);
 
             // Uses the same name filter as the page query, so rowCount counts the filtered rows
             // rather than the whole table.
             DataSql = "Select Count(*) As iCount from SysDeptInfo Where DeptName like '%{0}%' ";
             DataSql = string.Format(DataSql, safeKey);
             rowCount = 0;
-            using (OleDbDataReader reader2 = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, DataSql, null))
+            using (OleDbDataReader reader = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, DataSql, null))
             {
-                while (reader2.Read())
+                while (reader.Read())
                 {
-                    FieldLoader loader = new FieldLoader(reader2);
+                    FieldLoader loader = new FieldLoader(reader);
                     loader.LoadInt32("iCount", ref rowCount);
                 }
             }
             // Rounds up. For example, 25 rows at 10 per page give 3 and 20 rows give 2. A pageSize
             // of zero throws DivideByZeroException.
-            int pc = (rowCount + pageSize - 1) / pageSize;
-            json = DBCommon.GetJson(dt.Tables[0], "DeptID", pageNo, pc, rowCount);
+            int pageCount = (rowCount + pageSize - 1) / pageSize;
+            json = DBCommon.GetJson(ds.Tables[0], "DeptID", pageNo, pageCount, rowCount);
             return json;
         }
     }
