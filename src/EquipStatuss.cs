@@ -80,14 +80,14 @@ namespace IxsaZo.Portal.DAC
 
                 // 0 is the "not found" result, so a caller cannot tell a missing name from a row
                 // whose StatusID is 0.
-                int intRed = 0;
+                int intRet = 0;
                 if (returnValue != null)
                 {
-                    intRed = returnValue.StatusID;
+                    intRet = returnValue.StatusID;
                 }
 
 
-                return intRed;
+                return intRet;
             }
 
         }

@@ -155,8 +155,8 @@ namespace IxsaZo.Portal.DAC
         {
             
             // 1>2 is never true, so no data rows come back, only the column schema.
-            string isExiste = string.Format("Select * From Inv_OutboundList Where 1>2 ");
-            using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, isExiste, null))
+            string strSql = string.Format("Select * From Inv_OutboundList Where 1>2 ");
+            using (OleDbDataReader dr = OleDbHelper.ExecuteReader(OleDbHelper.CONN_STRING, CommandType.Text, strSql, null))
             {
                 //判断是否有OutboundListSN2列，如果没有新增加一列
                 if (!readerExists(dr, "OutboundListSN2"))
@@ -165,8 +165,8 @@ namespace IxsaZo.Portal.DAC
                     // still open on the table.
                     dr.Close();
                     // Adds the yearly-number column as text of up to 50 characters.
-                    string text2 = "alter table Inv_OutboundList Add OutboundListSN2 Text(50)";
-                    OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, text2, null);
+                    string alterSql = "alter table Inv_OutboundList Add OutboundListSN2 Text(50)";
+                    OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, alterSql, null);
                 }
             }
         }

@@ -204,10 +204,10 @@ namespace IxsaZo.Portal.DAC
         /// </summary>
         public static int ProductSortDelete(int SortID)
         {
-            string iParam = "Delete From ProductSort Where SortID = @SortID;";
+            string sql = "Delete From ProductSort Where SortID = @SortID;";
             OleDbParameter[] ps ={new OleDbParameter("@SortID",OleDbType.Integer) };
             ps[0].Value = SortID;
-            int ret = OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, iParam, ps);
+            int ret = OleDbHelper.ExecuteNonQuery(OleDbHelper.CONN_STRING, CommandType.Text, sql, ps);
             return ret;
         }
         #endregion

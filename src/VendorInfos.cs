@@ -209,15 +209,15 @@ namespace IxsaZo.Portal.DAC
                         break;
 
                     case OleDbType.Date:
-                        DateTime datetimess = SafeConvert.ToDateTime(v);
+                        DateTime dtTime = SafeConvert.ToDateTime(v);
                         // DateTime.MinValue is treated as "no date" and stored as NULL.
-                        if (datetimess == DateTime.MinValue)
+                        if (dtTime == DateTime.MinValue)
                         {
                             p[i].Value = DBNull.Value;
                         }
                         else
                         {
-                            p[i].Value = datetimess;
+                            p[i].Value = dtTime;
                         }
                         
                         break;
@@ -285,14 +285,14 @@ namespace IxsaZo.Portal.DAC
                         break;
 
                     case OleDbType.Date:
-                        DateTime datetimess = SafeConvert.ToDateTime(v);
-                        if (datetimess == DateTime.MinValue)
+                        DateTime dtTime = SafeConvert.ToDateTime(v);
+                        if (dtTime == DateTime.MinValue)
                         {
                             p[i].Value = DBNull.Value;
                         }
                         else
                         {
-                            p[i].Value = datetimess;
+                            p[i].Value = dtTime;
                         }
                         break;
 
