@@ -164,8 +164,8 @@ namespace IxsaZo.Portal.DAC
             if (Num == 0)  
                  return pstrDigit[0];        //0  
 
-            bool Flag =false ;
-            string strResult2 = "";
+            bool hasFraction =false ;
+            string strResult = "";
             string strMoney,strMoney2 = "";
             string _strNum = Math.Round(Num, 2).ToString();
             strMoney = _strNum;
@@ -174,51 +174,50 @@ namespace IxsaZo.Portal.DAC
             // or 分, zeros included: 12.05 gives 壹拾贰元零角伍分, with no 整.
             if (_strNum.Contains("."))
             {
-                _strNum = Math.Round(Num, 2).ToString();
                 strMoney = _strNum.Substring(0, _strNum.IndexOf("."));
                 strMoney2 = _strNum.Substring(_strNum.IndexOf(".") + 1, _strNum.Length - _strNum.IndexOf(".") - 1);
-                Flag = true;
+                hasFraction = true;
             }
 
-            bool Bool = false;
+            bool zeroWritten = false;
             for (int j = 0; j < strMoney.Length; j++)
             {
                 int num = int.Parse(strMoney.Substring(j, 1));
 
                 if (0 != num)
                 {
-                    strResult2 += pstrDigit[num] + pstrUnit[strMoney.Length - j - 1];
-                    Bool = false;
+                    strResult += pstrDigit[num] + pstrUnit[strMoney.Length - j - 1];
+                    zeroWritten = false;
                 }
                 else
                 {
                     if (0 == num)
                     {
-                        // A run of zeros writes only one 零, since Bool marks that it is already
-                        // written, and a zero in the ones place writes none. Example: 1005 gives
-                        // 壹仟零伍元整.
-                        if (!Bool && strMoney.Length != j + 1)
+                        // A run of zeros writes only one 零, since zeroWritten marks that it is
+                        // already written, and a zero in the ones place writes none. Example: 1005
+                        // gives 壹仟零伍元整.
+                        if (!zeroWritten && strMoney.Length != j + 1)
                         {
                             // When the run starts in the 万 group, its 万 unit would otherwise be
                             // skipped, so it is written before the 零: 100005 gives 壹拾万零伍元整.
                             if (strMoney.Length - j - 1 >= 4 && strMoney.Length - j - 1 <= 6)
-                                strResult2 += pstrUnit[4] + "零";
+                                strResult += pstrUnit[4] + "零";
                             else
                             {
                                 // In the same way, a run starting above the 亿 digit writes 亿
                                 // before the 零.
                                 if (strMoney.Length - j - 1 > 7)
-                                    strResult2 += pstrUnit[8] + "零";
+                                    strResult += pstrUnit[8] + "零";
                                 else
-                                    strResult2 += "零";
+                                    strResult += "零";
                             }
 
-                            Bool = true;
+                            zeroWritten = true;
                         }
 
                         // The ones digit always writes 元, even when it is zero.
                         if (strMoney.Length == j + 1)
-                            strResult2 += pstrUnit[strMoney.Length - j - 1];
+                            strResult += pstrUnit[strMoney.Length - j - 1];
                     }
                 }
             }
@@ -226,21 +225,21 @@ namespace IxsaZo.Portal.DAC
             // After the loop a number ending in a run of zeros, like 100 or 1100, reads 壹佰零元,
             // because the zero run wrote 零 and the last zero wrote 元. That 零 is dropped, giving
             // 壹佰元整 and 壹仟壹佰元整. Two-digit numbers such as 10 never get the 零 and read 壹拾元.
-            if (strResult2.EndsWith("零元"))        //对10这样的数之处理  
-                strResult2 = strResult2.Remove(strResult2.Length - 2, 1);
+            if (strResult.EndsWith("零元"))        //对10这样的数之处理  
+                strResult = strResult.Remove(strResult.Length - 2, 1);
 
             // Whole amounts end in 整.
-            if (!Flag)
-                return strResult2 + "整";
+            if (!hasFraction)
+                return strResult + "整";
 
             for (int j = 0; j < strMoney2.Length; j++)
             {
                 int num1 = int.Parse(strMoney2.Substring(j, 1));
 
-                strResult2 +=pstrDigit[num1] + pstrDecimal[j]; 
+                strResult +=pstrDigit[num1] + pstrDecimal[j]; 
             }
 
-            return strResult2;
+            return strResult;
         }
 
         //获取出库单打印数据
